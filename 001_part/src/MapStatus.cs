@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class MapStatus : EL_Singleton<MapStatus> {
+	
+	/// <summary>
+	/// Unlock flags and high scores are indexed by map type and loaded from GameData in InitStatus.
+	/// </summary>
+	private static bool[] unlockState = new bool[(int)Parameters.Maps.TYPE.MAX];
+	private static int[] hiscores = new int[(int)Parameters.Maps.TYPE.MAX];
+	
+	private static int currentMap = 0;
+	
+	public static void InitStatus() {
+		EL_Singleton<MapStatus>.GetInstance().Initialize();
+	}
+	
+	protected override void Initialize() {
+		for(int i=0; i<(int)Parameters.Maps.TYPE.MAX; ++i) {
+			unlockState[i] = GameData.GetMapUnlock(i);
+			hiscores[i] = GameData.GetHiScore(i);
+		}
+		currentMap = GameData.GetCurrentMap();
+	}
+	
+	public static bool IsUnlocked(int index) {
+		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+			return false;
+		}
+		return unlockState[index];
+	}
+	
+	public static void SetUnlocked(int index, bool val) {
+		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+			return;
+		}
+		unlockState[index] = val;
+		GameData.SetMapUnlock(index, val);
+	}
+	
+	public static int GetCurrentMap() {
+		return currentMap;
+	}
+	
+	/// <summary>
+	/// The map ID is stored and saved as given, with no range check.
+	/// </summary>
+	public static void SetCurrentMap(int mapID) {
+		currentMap = mapID;
+		GameData.SetCurrentMap(mapID);
+	}
+	
+	/// <summary>
+	/// There is no range check here, so callers must pass 0 to MAX-1.
+	/// </summary>
+	public static int GetHiScore(int index) {
+		return hiscores[index];
+	}
+	
+	public static void SetHiScore(int index, int val) {
+		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+			return;
+		}
+		// The score is stored as given. Comparing it with the old best is up to the caller.
+		hiscores[index] = val;
+		GameData.SetHiScore(index, val);
+	}
+}
