@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using obtevex.framework;
 /// <summary>
 /// Scrollable album of special spectators, three per row; LoadElements builds the rows and
 /// CheckTouch drags them with the mouse or first touch, with inertia after a quick flick.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using obtevex.framework.utilities;
 
 /// <summary>
 /// Single shared combo display; SetCombo(0) hides it and any other value shows the count and

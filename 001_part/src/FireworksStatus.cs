@@ -5,20 +5,20 @@ public class FireworksStatus : EL_Singleton<FireworksStatus> {
 	/// <summary>
 	/// One unlock flag per firework type, copied from GameData by InitStatus.
 	/// </summary>
-	private static bool[] unlockState = new bool[(int)Parameters.Fireworks.TYPE.MAX];
+	private static bool[] unlockState = new bool[GameData.FIREWORKS_SPECIAL_NUM];
 
 	public static void InitStatus() {
 		EL_Singleton<FireworksStatus>.GetInstance().Initialize();
 	}
 	
 	protected override void Initialize() {
-		for(int i=0; i<(int)Parameters.Fireworks.TYPE.MAX; ++i) {
+		for(int i=0; i<GameData.FIREWORKS_SPECIAL_NUM; ++i) {
 			unlockState[i] = GameData.GetFireworkUnlock(i);
 		}
 	}
 	
 	public static bool IsUnlocked(int index) {
-		if(index < 0 || index > (int)Parameters.Fireworks.TYPE.MAX) {
+		if(index < 0 || index > GameData.FIREWORKS_SPECIAL_NUM) {
 			return false;
 		}
 		return unlockState[index];
@@ -28,7 +28,7 @@ public class FireworksStatus : EL_Singleton<FireworksStatus> {
 	/// The cache and the saved value are written together so they stay in step.
 	/// </summary>
 	public static void SetUnlocked(int index, bool val) {
-		if(index < 0 || index > (int)Parameters.Fireworks.TYPE.MAX) {
+		if(index < 0 || index > GameData.FIREWORKS_SPECIAL_NUM) {
 			return;
 		}
 		unlockState[index] = val;
@@ -50,7 +50,7 @@ public class FireworksStatus : EL_Singleton<FireworksStatus> {
 	}
 	
 	public static bool IsUnlockCompleted() {
-		return GetUnlockedCount() == (int)Parameters.Fireworks.TYPE.MAX;
+		return GetUnlockedCount() == GameData.FIREWORKS_SPECIAL_NUM;
 	}
 
 }

@@ -93,7 +93,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 		{
 			if ( kv.Key == name )
 				continue;
-			if ( kv.Value.GetState() == EX2D_GUIController.State.Opened || kv.Value.GetState() == EX2D_GUIController.State.OpenAnimation )
+			if ( kv.Value.GetState() == EX2D_GUIController.State.Opened || kv.Value.GetState() == EX2D_GUIController.State.Opening )
 				kv.Value.Close( isAnimation );
 		}
 

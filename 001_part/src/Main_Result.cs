@@ -274,7 +274,7 @@ public class Main_Result : EX2D_GUIController
             // スコア取得に失敗ならば特別客を未開放状態にしておく
             int currentVipID = Score.GetCurrentAudienceID();
             SpecialAudienceStatus.State state = SpecialAudienceStatus.GetState( currentVipID );
-            if( (currentVipID != -1) && (state == SpecialAudienceStatus.State.NotAppear) && (Score.GetUnlockAudienceID() == -1) )
+            if( (currentVipID != -1) && (state == SpecialAudienceStatus.State.Locked) && (Score.GetUnlockAudienceID() == -1) )
             {
                 SpecialAudienceStatus.SetState( currentVipID, SpecialAudienceStatus.State.NotSatisfied );
             }

@@ -5,8 +5,8 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	/// <summary>
 	/// Unlock flags and high scores are indexed by map type and loaded from GameData in InitStatus.
 	/// </summary>
-	private static bool[] unlockState = new bool[(int)Parameters.Maps.TYPE.MAX];
-	private static int[] hiscores = new int[(int)Parameters.Maps.TYPE.MAX];
+	private static bool[] unlockState = new bool[GameData.MAP_NUM];
+	private static int[] hiscores = new int[GameData.MAP_NUM];
 	
 	private static int currentMap = 0;
 	
@@ -15,7 +15,7 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	}
 	
 	protected override void Initialize() {
-		for(int i=0; i<(int)Parameters.Maps.TYPE.MAX; ++i) {
+		for(int i=0; i<GameData.MAP_NUM; ++i) {
 			unlockState[i] = GameData.GetMapUnlock(i);
 			hiscores[i] = GameData.GetHiScore(i);
 		}
@@ -23,14 +23,14 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	}
 	
 	public static bool IsUnlocked(int index) {
-		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+		if(index < 0 || index > GameData.MAP_NUM) {
 			return false;
 		}
 		return unlockState[index];
 	}
 	
 	public static void SetUnlocked(int index, bool val) {
-		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+		if(index < 0 || index > GameData.MAP_NUM) {
 			return;
 		}
 		unlockState[index] = val;
@@ -57,7 +57,7 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	}
 	
 	public static void SetHiScore(int index, int val) {
-		if(index < 0 || index > (int)Parameters.Maps.TYPE.MAX) {
+		if(index < 0 || index > GameData.MAP_NUM) {
 			return;
 		}
 		// The score is stored as given. Comparing it with the old best is up to the caller.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KumaUtil;
 
 public class PuzzleHandChecker : EL_Singleton<PuzzleHandChecker> {
 	//最大火の手数.NULLCを含む.

@@ -253,7 +253,7 @@ public class PuzzleUIController : MonoBehaviour
 	void CheckTouch()
 	{
 		//ゲームモード以外は何もしない
-		if (GameManager.GetCurrentGameMode() != GameManager.MODE.GAME)
+		if (GameManager.GetCurrentGameMode() != GameManager.GameMode.Stage)
 		{
 			return;
 		}
@@ -493,14 +493,14 @@ public class PuzzleUIController : MonoBehaviour
 								
 							}
 							
-							FireLauncher.Category cat = FireLauncher.Category.Default;
+							FireLauncher.Category cat = FireLauncher.Category.Normal;
 							
 							// Unlocked hand gives Special, with the hand as type. Negative or
 							// locked hand gives Failed, with type 0. An ordinary piece gives
-							// Default, with its colour minus 1.
+							// Normal, with its colour minus 1.
 							cat = ( ( isYaku && isHandExists ) ? FireLauncher.Category.Special
 							       : ( isYaku && isEnableBonus ) ? FireLauncher.Category.Failed
-							       : FireLauncher.Category.Default );
+							       : FireLauncher.Category.Normal );
 							
 							int typeIDForSpecial = ( ( isYaku && isHandExists ) ? hand
 							       : ( isYaku && isEnableBonus ) ? 0
@@ -721,7 +721,7 @@ public class PuzzleUIController : MonoBehaviour
 		// the turn count is exactly 0.
 		int remainTimeInt = Mathf.CeilToInt(PlayTimeLeft);
 
-		if (!Property.USE_TIME && GameManager.GetCurrentGameMode() == GameManager.MODE.GAME)
+		if (!Property.USE_TIME && GameManager.GetCurrentGameMode() == GameManager.GameMode.Stage)
 		{
 			// Ending on satisfaction needs isMoved, so a finished fall must have happened first,
 			// and not merely a satisfied state left from earlier.
@@ -1473,12 +1473,12 @@ public class PuzzleUIController : MonoBehaviour
 	{
 		if (launcher != null)
 		{
-			if (payload.FireCategory == FireLauncher.Category.Special || payload.FireCategory == FireLauncher.Category.Default)
+			if (payload.FireCategory == FireLauncher.Category.Special || payload.FireCategory == FireLauncher.Category.Normal)
 			{
 				int val = 1;
-				if(payload.FireCategory == FireLauncher.Category.Default)
+				if(payload.FireCategory == FireLauncher.Category.Normal)
 				{
-					// Default fireworks scale with the connected count: 1 shot, 5 from GREAT, 10
+					// Normal fireworks scale with the connected count: 1 shot, 5 from GREAT, 10
 					// from FEVER. A count of 1 launches without the extra flag.
 					if (payload.Count >= PuzzleLogic.CONNECTED_BLOCK_GREAT)
 					{

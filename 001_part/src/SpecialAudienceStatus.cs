@@ -11,11 +11,11 @@ public class SpecialAudienceStatus : EL_Singleton<SpecialAudienceStatus> {
 	/// The saved int for each audience is cast straight to State, so stored values must follow the
 	/// enum order Locked, NotSatisfied, Satisfied.
 	/// </summary>
-	private static State[] currentState = new State[(int)Parameters.Audience.TYPE.MAX];
+	private static State[] currentState = new State[GameData.AUDIENCE_NUM];
 	/// <summary>
 	/// Hard-mode flags are kept and saved apart from the normal state.
 	/// </summary>
-	private static bool[] hardState = new bool[(int)Parameters.Audience.TYPE.MAX];
+	private static bool[] hardState = new bool[GameData.AUDIENCE_NUM];
 	
 
 	public static void InitStatus() {
@@ -23,21 +23,21 @@ public class SpecialAudienceStatus : EL_Singleton<SpecialAudienceStatus> {
 	}
 	
 	protected override void Initialize() {
-		for(int i=0; i<(int)Parameters.Audience.TYPE.MAX; ++i) {
+		for(int i=0; i<GameData.AUDIENCE_NUM; ++i) {
 			currentState[i] = (State)GameData.GetAudienceState(i);
 			hardState[i] = GameData.GetHardAudienceState(i);
 		}
 	}
 	
 	public static State GetState(int index) {
-		if(index < 0 || index > (int)Parameters.Audience.TYPE.MAX) {
+		if(index < 0 || index > GameData.AUDIENCE_NUM) {
 			return State.Locked;
 		}
 		return currentState[index];
 	}
 	
 	public static void SetState(int index, State val) {
-		if(index < 0 || index > (int)Parameters.Audience.TYPE.MAX) {
+		if(index < 0 || index > GameData.AUDIENCE_NUM) {
 			return;
 		}
 		currentState[index] = val;
@@ -61,18 +61,18 @@ public class SpecialAudienceStatus : EL_Singleton<SpecialAudienceStatus> {
 	/// This is true only when every audience type is Satisfied.
 	/// </summary>
 	public static bool IsUnlockCompleted() {
-		return GetUnlockedCount() == (int)Parameters.Audience.TYPE.MAX;
+		return GetUnlockedCount() == GameData.AUDIENCE_NUM;
 	}
 	
 	public static bool GetHardModeState(int index) {
-		if(index < 0 || index > (int)Parameters.Audience.TYPE.MAX) {
+		if(index < 0 || index > GameData.AUDIENCE_NUM) {
 			return false;
 		}
 		return hardState[index];
 	}
 	
 	public static void SetHardModeState(int index, bool val) {
-		if(index < 0 || index > (int)Parameters.Audience.TYPE.MAX) {
+		if(index < 0 || index > GameData.AUDIENCE_NUM) {
 			return;
 		}
 		hardState[index] = val;

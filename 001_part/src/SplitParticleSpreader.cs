@@ -69,7 +69,7 @@ public class SplitParticleSpreader : MonoBehaviour {
 		isStarted = true;
 		elapsedTime = 0;
 		
-		if ( Payload.FireCategory == FireLauncher.Category.COMBO ) {
+		if ( Payload.FireCategory == FireLauncher.Category.Normal ) {
 			if ( Payload.Count >= PuzzleLogic.CONNECTED_YAKU_CHANGE ) {
 				GameObject obj = (GameObject)GameObject.Instantiate( CollectEffect, ParentObject.position, Quaternion.identity );
 				obj.transform.parent = ParentObject.transform;
