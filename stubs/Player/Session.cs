@@ -19,8 +19,9 @@ public class Session
 		PlayerPrefs.Reload();
 		if (seed >= 0) UnityEngine.Random.seed = seed;
 		switch (scene) {
+		case "game": GameScene.Build(); break;
 		case "fireworks": FireworksScene.Build(); break;
-		default: throw new ArgumentException("unknown scene " + scene + ": use fireworks");
+		default: throw new ArgumentException("unknown scene " + scene + ": use game or fireworks");
 		}
 	}
 

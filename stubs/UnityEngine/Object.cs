@@ -250,11 +250,11 @@ namespace UnityEngine
 	// included; the first type that declares the name decides.
 	static class Messages
 	{
-		static readonly Dictionary<string, MethodInfo[]> sCache = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> sCache = new Dictionary<(Type, string), MethodInfo[]>();
 
 		internal static MethodInfo[] Find(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo[] found;
 			if (sCache.TryGetValue(key, out found)) return found;
 			found = new MethodInfo[0];
