@@ -37,6 +37,31 @@ sealed class PlayerRun : IDisposable
 	public bool Ended { get { return mSession.Ended; } }
 
 	/// <summary>
+	/// The game for a returning player: a save whose tutorial is done and whose opening was seen,
+	/// plus the given lines ("Key\tValue"), already on the main menu.
+	/// </summary>
+	public static PlayerRun Returning(params string[] prefs)
+	{
+		string folder = Directory.CreateTempSubdirectory("player").FullName;
+		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), new[] { "TutorialMode\t0", "OpeningPlayed\t1" });
+		File.AppendAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
+		PlayerRun game = new PlayerRun("game", folder);
+		game.Run("wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1");
+		return game;
+	}
+
+	/// <summary>
+	/// A saved value, as the file holds it now.
+	/// </summary>
+	public string Pref(string key)
+	{
+		foreach (string line in File.ReadAllLines(Path.Combine(Folder, "PlayerPrefs.txt"))) {
+			if (line.StartsWith(key + "\t")) return line.Substring(key.Length + 1);
+		}
+		return null;
+	}
+
+	/// <summary>
 	/// Runs the commands and returns what the player printed meanwhile.
 	/// </summary>
 	public string Run(params string[] commands)
