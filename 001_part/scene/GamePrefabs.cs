@@ -139,7 +139,7 @@ public static class GamePrefabs
 		}
 		Register("Audience/Icon_Lock", Sprite("Icon_Lock", 120, 120, 0));
 		for (int i = 0; i < 3; i++) {
-			Register("IconFrame/Frame" + i, Sprite("Frame", 140, 140, 0));
+			Register("IconFrame/Frame" + i, Sprite("Frame" + i, 140, 140, 0));
 		}
 		Register("Fire/FireIcon_Lock", Sprite("FireIcon_Lock", 100, 100, 0));
 		for (int i = 0; i < 36; i++) {
