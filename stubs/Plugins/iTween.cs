@@ -73,6 +73,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
+	// As in iTween, a tween without delay starts in Start, before any Update of its frame.
+	void Start()
+	{
+		if (delay <= 0) Begin();
+	}
+
 	// A tween of the same kind already running on the object gives way to the new one.
 	void Begin()
 	{
