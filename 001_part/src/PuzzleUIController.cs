@@ -1414,6 +1414,11 @@ public class PuzzleUIController : MonoBehaviour
 			//MapScrolling
 			PrepareMapScrolling(cx, cy, touchId);
 		}
+		else
+		{
+			// Nothing moves, so the action ends here.
+			isActionRequested = false;
+		}
 	}
 
 	public void SetEraseRequest()
