@@ -215,7 +215,8 @@ public class VipperManager : EL_Singleton<VipperManager>
 	public bool IsSatisfied()
 	{
 		// Exact equality works because AddGauge sets gauge to exactly maxGauge when it overflows.
-		if (gauge == maxGauge) { 
+		// Without a guest (-1) the gauge is not reset, so nobody is satisfied.
+		if (currentVipperID != -1 && gauge == maxGauge) { 
 			Gauge.width = MaxWidth * gauge/maxGauge;
 			return true;
 		}
