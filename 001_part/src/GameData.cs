@@ -306,6 +306,7 @@ public class GameData : EL_Singleton<GameData>
 	/// </summary>
 	public static int	SetCurrentMap(int mapID)
 	{
+		PlayerPrefs.SetInt(ACTIVE_MAP_ID, mapID);
 		return (sActiveMapID = mapID);
 	}
 	
