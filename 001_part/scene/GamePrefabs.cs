@@ -132,14 +132,14 @@ public static class GamePrefabs
 		}
 		for (int i = 0; i < 21; i++) {
 			for (int state = 0; state < 3; state++) {
-				Register(string.Format("Audience/{0}/Icon_{1:D2}", state, i), Sprite("Icon", 120, 120, 0));
+				Register(string.Format("Audience/{0}/Icon_{1:D2}", state, i), Sprite(string.Format("Icon{0}_{1:D2}", state, i), 120, 120, 0));
 			}
 			Register(string.Format("Audience/MiniPhoto/Mini_{0:D2}", i), Sprite("Mini", 100, 100, 0));
 			Register(string.Format("Audience/Photo/Photo_{0:D2}", i), Sprite("Photo", 300, 300, 0));
 		}
 		Register("Audience/Icon_Lock", Sprite("Icon_Lock", 120, 120, 0));
 		for (int i = 0; i < 3; i++) {
-			Register("IconFrame/Frame" + i, Sprite("Frame", 140, 140, 0));
+			Register("IconFrame/Frame" + i, Sprite("Frame" + i, 140, 140, 0));
 		}
 		Register("Fire/FireIcon_Lock", Sprite("FireIcon_Lock", 100, 100, 0));
 		for (int i = 0; i < 36; i++) {
