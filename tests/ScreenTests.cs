@@ -90,10 +90,10 @@ public class ScreenTests
 			string rows = game.Run("tap ButtonAlbum", "wait 1.8", "tree Clip").Replace("\r", "");
 			Assert.Equal(7, Count(rows, "AlbumRow(Clone)"));
 			Assert.Equal(21, Count(rows, "Frame"));
-			Assert.Contains("Frame2(Clone)\n    Button0\n      Icon(Clone)\n    IconLocator1\n      Frame1(Clone)\n    Button1\n      Icon(Clone)\n        NewIcon(Clone)\n", rows);
-			Assert.Contains("Frame0(Clone)\n    Button2\n      Icon(Clone)\n        FireIcon_Lock(Clone)\n    RankText2: \"Rank 3\"", rows);
+			Assert.Contains("Frame2(Clone)\n    Button0\n      Icon2_00(Clone)\n    IconLocator1\n      Frame1(Clone)\n    Button1\n      Icon1_01(Clone)\n        NewIcon(Clone)\n", rows);
+			Assert.Contains("Frame0(Clone)\n    Button2\n      Icon0_02(Clone)\n        FireIcon_Lock(Clone)\n    RankText2: \"Rank 3\"", rows);
 			Assert.Equal(19, Count(rows, "FireIcon_Lock"));
-			Assert.Equal(0f, (float)game.Find("Button2").transform.Find("Icon(Clone)").GetComponent("exSprite").color.r);
+			Assert.Equal(0f, (float)game.Find("Button2").transform.Find("Icon0_02(Clone)").GetComponent("exSprite").color.r);
 
 			string info = game.Run("tap Button0", "wait 0.8", "tree Popup_AudienceInfo");
 			Assert.Contains("NameLabel: \"Little Hana\"", info);
