@@ -207,6 +207,8 @@ public static partial class GameScene
 		scroll.Clip = menu.viewableClip;
 		scroll.CurrentPoint = menu.CurrentPoint;
 		menu.ConfirmDialog = scroll.ConfirmDialog = Dialog("ConfirmDialog", menu);
+		// In front of a main-menu dialog left open behind (the tutorial keeps the new-honour one).
+		menu.ConfirmDialog.transform.localPosition += Vector3.forward * -10;
 		scroll.DialogFireName = SceneKit.Label("DialogFireName", menu.ConfirmDialog, 0, 100);
 		scroll.DialogFireDesc = SceneKit.Label("DialogFireDesc", menu.ConfirmDialog, 0, 40);
 		SceneKit.Button("DialogYes", menu.ConfirmDialog, -100, -120, area, "OnButtonPressed");
