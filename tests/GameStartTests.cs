@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class GameStartTests
+{
+	// From a start whose opening was seen to the main menu.
+	static readonly string[] ToMenu = { "wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1" };
+
+	// A game from the main menu, given up at once.
+	static readonly string[] RetiredGame =
+	{
+		"tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 3",
+		"tap Pause", "wait 0.5", "tap ButtonRetire", "wait 0.5", "tap RetireDialogYes", "wait 1", "screen",
+	};
+
+	static PlayerRun Start(params string[] prefs)
+	{
+		string folder = Directory.CreateTempSubdirectory("player").FullName;
+		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
+		return new PlayerRun("game", folder);
+	}
+
+	static int Count(string text, string part)
+	{
+		return text.Split(part).Length - 1;
+	}
+
+	[Fact]
+	public void OpeningRunsToTheTitleWhoseStartOpensTheMainMenuAndALaterStartMaySkipIt()
+	{
+		string folder;
+		using (PlayerRun game = new PlayerRun("game")) {
+			folder = game.Folder;
+			// The first opening cannot be skipped.
+			string story = game.Run("wait 0.5", "tap SkipButton", "wait 6", "screen");
+			Assert.Contains("open: Menu_OpeningAnimation", story);
+			Assert.Contains("\"But the town had no fireworks any more.\"", story);
+			Assert.Contains("OpeningKumaAnimation1(Clone)", game.Run("wait 2", "tree Menu_OpeningAnimation"));
+			Assert.Contains("\"Tonight the sky lights up again!\"", game.Run("wait 8", "screen"));
+			Assert.Contains("OpeningKumaAnimation2(Clone)", game.Run("wait 3", "tree Menu_OpeningAnimation"));
+			Assert.Contains("FireBall(Clone)", game.Run("wait 2", "tree FireLauncher"));
+
+			// After the zoom the title's logo drops; then the start button and the fireworks come.
+			string title = game.Run("wait 5", "screen");
+			Assert.Contains("open: Menu_Opening\n", title.Replace("\r", ""));
+			Assert.DoesNotContain("START", title);
+			string start = game.Run("wait 2.5", "tree Menu_Opening", "wait 2", "tree FireLauncher");
+			Assert.Contains("Start: \"START\"", start);
+			Assert.Contains("FireworkLeft", start);
+			Assert.Contains("NormalBall", start);
+
+			string menu = game.Run("tap ButtonStatus", "wait 1", "screen");
+			Assert.Contains("open: CommonMenu", menu);
+			foreach (string value in new[] { "HonorText: \"Fireworks Fan\"", "RankText: \"Rank 0\"", "CoinText: \"5\"", "PointText: \"3000\"", "ValueCraft: \"04/36\"", "ValueAlbum: \"00/21\"" }) {
+				Assert.Contains(value, menu);
+			}
+		}
+		using (PlayerRun again = new PlayerRun("game", folder)) {
+			string skipped = again.Run("wait 0.5", "tap SkipButton", "wait 0.1", "screen");
+			Assert.DoesNotContain("Menu_OpeningAnimation", skipped);
+			Assert.Contains("open: Menu_Opening", skipped);
+		}
+	}
+
+	[Fact]
+	public void MainMenuShowsTheStatusOpensItsScreensAndAnnouncesANewHonourOnce()
+	{
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "SystemUseSE\t1", "PlayerCoin\t4", "PlayerPoint\t1000", "UnlockMap_0\t1",
+				"UnlockFirework_0\t1", "UnlockFirework_1\t1", "UnlockFirework_2\t1", "UnlockFirework_3\t1")) {
+			string menu = game.Run("screen", "tree CommonMenu/PointBoard");
+			foreach (string value in new[] { "RankText: \"Rank 0\"", "CoinText: \"4\"", "PointText: \"1000\"", "CoinUpTime: \"14:5", "ValueCraft: \"04/36\"", "DailyIcon" }) {
+				Assert.Contains(value, menu);
+			}
+			Assert.Contains("[device] jp.brarovik.fireworks.AppHelper.goDeveloperSite()", game.Run("tap ButtonKuma"));
+
+			// A fifth firework raises the honour; back on the menu a dialog tells of it, once.
+			Assert.Contains("open: Menu_Craft", game.Run("tap ButtonCraft", "wait 2.5", "screen"));
+			string back = game.Run("tap UnlockButton", "wait 0.5", "tap DialogYes", "wait 0.5", "tap Menu_Craft/Back", "wait 1.5", "screen");
+			Assert.Contains("NewHonorName: \"Apprentice\"", back);
+			Assert.Contains("RankText: \"Rank 1\"", back);
+			Assert.DoesNotContain("NewHonorName", game.Run("tap ButtonNewHonorClose", "wait 0.5", "screen"));
+			Assert.Contains("open: Menu_Help", game.Run("tap ButtonHelp", "wait 1.5", "screen"));
+			string again = game.Run("tap Menu_Help/Back", "wait 1", "screen");
+			Assert.Contains("open: CommonMenu", again);
+			Assert.DoesNotContain("SE_HAPPY", again);
+			Assert.DoesNotContain("NewHonorName", again);
+		}
+	}
+
+	[Fact]
+	public void CoinsComeBackOneEveryFifteenMinutesFromTheSavedTime()
+	{
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t3", "CoinUpDate\t" + DateTime.Now.AddMinutes(-40))) {
+			Assert.Contains("CoinText: \"5\"", game.Run("screen"));
+			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate")) < TimeSpan.FromMinutes(1));
+
+			// A game costs a coin; the next one comes 15 minutes after the two were given.
+			string menu = game.Run(RetiredGame);
+			Assert.Contains("CoinText: \"4\"", menu);
+			Assert.Contains("CoinUpTime: \"14:5", menu);
+		}
+	}
+
+	[Fact]
+	public void FirstRunWritesTheDefaultsAndProgressOutlivesARestart()
+	{
+		string folder;
+		using (PlayerRun game = Start("OpeningPlayed\t1")) {
+			folder = game.Folder;
+			game.Run(ToMenu);
+			Assert.Equal("3000", game.Pref("PlayerPoint"));
+			Assert.Equal("5", game.Pref("PlayerCoin"));
+			Assert.Equal("1", game.Pref("UnlockMap_0"));
+			Assert.Equal("0", game.Pref("UnlockMap_1"));
+			Assert.Equal("1", game.Pref("UnlockFirework_3"));
+			Assert.Equal("0", game.Pref("UnlockFirework_4"));
+			// The tutorial is on: only the map button leads on, and a game spends a coin.
+			Assert.Null(game.Pref("TutorialMode"));
+			Assert.DoesNotContain("open: Menu_Shop", game.Run("tap ButtonShop", "wait 1.5", "screen"));
+			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 0.5");
+		}
+		using (PlayerRun again = new PlayerRun("game", folder)) {
+			again.Run(ToMenu);
+			string menu = again.Run("screen");
+			Assert.Contains("CoinText: \"4\"", menu);
+			Assert.Contains("PointText: \"3000\"", menu);
+			Assert.Contains("ValueCraft: \"04/36\"", menu);
+			Assert.Contains("\"Tap Game to choose a map.\"", menu);
+		}
+	}
+
+	[Fact]
+	public void AfterTheForegroundTheDeviceIsAskedWhetherSoundMayResume()
+	{
+		using (PlayerRun game = PlayerRun.Returning()) {
+			Assert.DoesNotContain("getSoundResume", game.Run("wait 0.5"));
+			string back = game.Run("background", "foreground", "wait 0.5");
+			Assert.Equal(1, Count(back, "[device] jp.brarovik.fireworks.AppHelper.getSoundResume()"));
+			Assert.DoesNotContain("[audio]", back);
+		}
+	}
+
+	[Fact]
+	public void TheReviewPromptComesOnceAfterAGameWithTheSatisfiedReviewer()
+	{
+		// The reviewer (guest 4, on map 1) was satisfied before; he is invited and the turns run out.
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "UnlockMap_1\t1", "UnlockAudience_4\t2")) {
+			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonNextMap", "wait 1", "tap VipButton1", "wait 0.5", "tap DialogInviteYes", "wait 3");
+			for (int turn = 0; turn < 130; turn++) {
+				game.Run("drag 0 5", "wait 0.2");
+			}
+			string menu = game.Run("wait 8", "tap Main_Result", "wait 1", "screen");
+			Assert.Contains("open: CommonMenu", menu);
+			Assert.Equal(1, Count(menu, "[device] jp.brarovik.fireworks.AppHelper.goReview()"));
+			Assert.Equal("1", game.Pref("DispReviewWnd"));
+
+			string next = game.Run(RetiredGame);
+			Assert.Contains("open: CommonMenu", next);
+			Assert.DoesNotContain("goReview", next);
+		}
+	}
+
+	[Fact]
+	public void TheHardModeNoticeComesOnceWhenTheLastGuestIsSatisfied()
+	{
+		// Every firework made and every guest but the tutorial's satisfied: the tutorial's game satisfies the last.
+		string[] prefs = new[] { "OpeningPlayed\t1", "SystemInitialized\t1", "SystemUseSE\t1", "UnlockMap_0\t1", "PlayerCoin\t5" }
+			.Concat(Enumerable.Range(0, 36).Select(i => "UnlockFirework_" + i + "\t1"))
+			.Concat(Enumerable.Range(1, 20).Select(i => "UnlockAudience_" + i + "\t2")).ToArray();
+		using (PlayerRun game = Start(prefs)) {
+			game.Run(ToMenu);
+			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 3", "tap 26", "wait 4",
+				"drag 20 14", "wait 2", "tap 15", "wait 2", "tap 28", "wait 2", "drag 28 22", "wait 1", "drag 22 16", "wait 1", "tap 16",
+				"wait 13", "tap Main_Result", "wait 4");
+			string menu = game.Run("tap SkipButton", "wait 1", "screen");
+			Assert.Contains("DialogHardModeDesc: \"Hard mode is open! Turn it on in Option.\"", menu);
+			Assert.Equal("1", game.Pref("HardModeUnlocked"));
+
+			// The tutorial goes on to the album; coming back does not tell it again.
+			string again = game.Run("tap ButtonAlbum", "wait 3", "tap Button0", "wait 1.5", "tap Popup_AudienceInfo/MoveTarget/Back", "wait 1.5",
+				"tap Menu_Album/Back", "wait 2", "screen");
+			Assert.Contains("open: CommonMenu", again);
+			Assert.DoesNotContain("SE_HAPPY", again);
+		}
+	}
+}
