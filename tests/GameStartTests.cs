@@ -104,6 +104,21 @@ public class GameStartTests
 	}
 
 	[Fact]
+	public void TheRefillStopsAtFiveAndLeavesMoreCoinsAndTheirTimeAlone()
+	{
+		string before = DateTime.Now.AddMinutes(-40).ToString();
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "PlayerCoin\t4", "CoinUpDate\t" + before)) {
+			Assert.Contains("CoinText: \"5\"", game.Run("screen"));
+		}
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "PlayerCoin\t7", "CoinUpDate\t" + before)) {
+			string menu = game.Run("screen");
+			Assert.Contains("CoinText: \"7\"", menu);
+			Assert.DoesNotContain("CoinUpTime", menu);
+			Assert.Equal(before, game.Pref("CoinUpDate"));
+		}
+	}
+
+	[Fact]
 	public void FirstRunWritesTheDefaultsAndProgressOutlivesARestart()
 	{
 		string folder;
