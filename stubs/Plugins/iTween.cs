@@ -55,6 +55,15 @@ public class iTween : MonoBehaviour
 		tween.lastRealTime = Time.realtimeSinceStartup;
 	}
 
+	static bool Same(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count) return false;
+		foreach (DictionaryEntry e in a) {
+			if (!b.Contains(e.Key) || !Equals(e.Value, b[e.Key])) return false;
+		}
+		return true;
+	}
+
 	static float Float(Hashtable args, string key, float fallback)
 	{
 		return args.Contains(key) ? Convert.ToSingle(args[key]) : fallback;
@@ -79,14 +88,19 @@ public class iTween : MonoBehaviour
 		if (delay <= 0) Begin();
 	}
 
-	// A tween of the same kind already running on the object gives way to the new one.
+	// A tween of the same kind already running on the object gives way to the new one, unless
+	// they are the same: then the new one is dropped.
 	void Begin()
 	{
 		running = true;
 		if (method != "value") {
 			foreach (Component c in gameObject.GetComponents(typeof(iTween))) {
 				iTween other = (iTween)c;
-				if (other != this && other.running && other.method == method) { other.enabled = false; Destroy(other); }
+				if (other == this || !other.running || other.method != method) continue;
+				iTween loser = Same(args, other.args) ? this : other;
+				loser.enabled = false;
+				Destroy(loser);
+				if (loser == this) return;
 			}
 		}
 		from = Current;
@@ -117,6 +131,7 @@ public class iTween : MonoBehaviour
 			delay -= dt;
 			if (delay > 0) return;
 			Begin();
+			if (!enabled) return;
 		}
 		elapsed += dt;
 		float t = time > 0 ? Mathf.Clamp01(elapsed / time) : 1;
