@@ -5,9 +5,6 @@ using Xunit;
 
 public class GameStartTests
 {
-	// From a start whose opening was seen to the main menu.
-	static readonly string[] ToMenu = { "wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1" };
-
 	// A game from the main menu, given up at once.
 	static readonly string[] RetiredGame =
 	{
@@ -124,7 +121,7 @@ public class GameStartTests
 		string folder;
 		using (PlayerRun game = Start("OpeningPlayed\t1")) {
 			folder = game.Folder;
-			game.Run(ToMenu);
+			game.ToMenu();
 			Assert.Equal("3000", game.Pref("PlayerPoint"));
 			Assert.Equal("5", game.Pref("PlayerCoin"));
 			Assert.Equal("1", game.Pref("UnlockMap_0"));
@@ -137,7 +134,7 @@ public class GameStartTests
 			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 0.5");
 		}
 		using (PlayerRun again = new PlayerRun("game", folder)) {
-			again.Run(ToMenu);
+			again.ToMenu();
 			string menu = again.Run("screen");
 			Assert.Contains("CoinText: \"4\"", menu);
 			Assert.Contains("PointText: \"3000\"", menu);
@@ -185,7 +182,7 @@ public class GameStartTests
 			.Concat(Enumerable.Range(0, 36).Select(i => "UnlockFirework_" + i + "\t1"))
 			.Concat(Enumerable.Range(1, 20).Select(i => "UnlockAudience_" + i + "\t2")).ToArray();
 		using (PlayerRun game = Start(prefs)) {
-			game.Run(ToMenu);
+			game.ToMenu();
 			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 3", "tap 26", "wait 4",
 				"drag 20 14", "wait 2", "tap 15", "wait 2", "tap 28", "wait 2", "drag 28 22", "wait 1", "drag 22 16", "wait 1", "tap 16",
 				"wait 13", "tap Main_Result", "wait 4");

@@ -46,8 +46,16 @@ sealed class PlayerRun : IDisposable
 		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), new[] { "TutorialMode\t0", "OpeningPlayed\t1" });
 		File.AppendAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
 		PlayerRun game = new PlayerRun("game", folder);
-		game.Run("wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1");
+		game.ToMenu();
 		return game;
+	}
+
+	/// <summary>
+	/// From a start whose opening was seen to the main menu.
+	/// </summary>
+	public string ToMenu()
+	{
+		return Run("wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1");
 	}
 
 	/// <summary>

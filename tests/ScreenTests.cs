@@ -157,7 +157,7 @@ public class ScreenTests
 			folder = game.Folder;
 		}
 		using (PlayerRun game = new PlayerRun("game", folder)) {
-			game.Run("wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1");
+			game.ToMenu();
 			Assert.Contains("PointText: \"6000\"", game.Run("tap ButtonShop", "wait 1.8", "tap DailyBonus", "wait 1", "screen"));
 		}
 		// A later boot day brings a new present.

@@ -32,7 +32,7 @@ public class StageTests
 			File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), new[] { "TutorialMode\t0", "OpeningPlayed\t1" });
 		}
 		PlayerRun game = new PlayerRun("game", folder, seed);
-		game.Run("wait 0.5", "tap SkipButton", "wait 2.5", "tap ButtonStatus", "wait 1");
+		game.ToMenu();
 		return game;
 	}
 

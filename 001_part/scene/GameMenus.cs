@@ -152,9 +152,7 @@ public static partial class GameScene
 	{
 		ExMenu_Shop menu = Menu<ExMenu_Shop>("Menu_Shop", gui, sGUI);
 		GameObject go = menu.gameObject;
-		menu.viewableClip = SceneKit.Obj("Clip", go, 0, 300).AddComponent<exSoftClip>();
-		menu.viewableBack = SceneKit.Sprite("ViewBack", go, 0, 0, 600, 600);
-		menu.viewableLineBottom = SceneKit.Sprite("LineBottom", menu.viewableClip.gameObject, 0, 0, 600, 4);
+		menu.viewableClip = ViewArea(go, 300, out menu.viewableBack, out menu.viewableLineBottom);
 		menu.ItemList = SceneKit.Obj("ItemList", go);
 		GameObject ads = Button("AdsRemver", menu.ItemList, menu, 0, 220).gameObject;
 		menu.AdsHead = SceneKit.Label("AdsHead", ads, 0, 20);
@@ -180,6 +178,17 @@ public static partial class GameScene
 	}
 
 	/// <summary>
+	/// The clipped area that grows open under its top edge, with its backing and bottom line.
+	/// </summary>
+	static exSoftClip ViewArea(GameObject menu, float top, out exSprite back, out exSprite lineBottom)
+	{
+		exSoftClip clip = SceneKit.Obj("Clip", menu, 0, top).AddComponent<exSoftClip>();
+		back = SceneKit.Sprite("ViewBack", menu, 0, top - 300, 600, 600);
+		lineBottom = SceneKit.Sprite("LineBottom", clip.gameObject, 0, 0, 600, 4);
+		return clip;
+	}
+
+	/// <summary>
 	/// The scroll area behind a list: a collider named ScrollArea; the rows go under the clip.
 	/// </summary>
 	static GameObject ScrollArea(GameObject menu)
@@ -194,9 +203,7 @@ public static partial class GameScene
 	{
 		ExMenu_Craft menu = Menu<ExMenu_Craft>("Menu_Craft", gui, sGUI);
 		GameObject go = menu.gameObject;
-		menu.viewableClip = SceneKit.Obj("Clip", go, 0, 250).AddComponent<exSoftClip>();
-		menu.viewableBack = SceneKit.Sprite("ViewBack", go, 0, -50, 600, 600);
-		menu.viewableLineBottom = SceneKit.Sprite("LineBottom", menu.viewableClip.gameObject, 0, 0, 600, 4);
+		menu.viewableClip = ViewArea(go, 250, out menu.viewableBack, out menu.viewableLineBottom);
 		menu.CurrentPoint = SceneKit.Label("CurrentPoint", go, 150, 380);
 		GameObject area = ScrollArea(go);
 		Craft_ScrollController scroll = area.AddComponent<Craft_ScrollController>();
@@ -222,9 +229,7 @@ public static partial class GameScene
 	{
 		ExMenu_Album menu = Menu<ExMenu_Album>("Menu_Album", gui, sGUI);
 		GameObject go = menu.gameObject;
-		menu.viewableClip = SceneKit.Obj("Clip", go, 0, 250).AddComponent<exSoftClip>();
-		menu.viewableBack = SceneKit.Sprite("ViewBack", go, 0, -50, 600, 600);
-		menu.viewableLineBottom = SceneKit.Sprite("LineBottom", menu.viewableClip.gameObject, 0, 0, 600, 4);
+		menu.viewableClip = ViewArea(go, 250, out menu.viewableBack, out menu.viewableLineBottom);
 		Album_ScrollController scroll = ScrollArea(go).AddComponent<Album_ScrollController>();
 		scroll.ScrollLayer = 1 << sGUI;
 		scroll.UICamera = sCamera;
