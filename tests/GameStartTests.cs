@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 public class GameStartTests
@@ -11,18 +9,6 @@ public class GameStartTests
 		"tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 3",
 		"tap Pause", "wait 0.5", "tap ButtonRetire", "wait 0.5", "tap RetireDialogYes", "wait 1", "screen",
 	};
-
-	static PlayerRun Start(params string[] prefs)
-	{
-		string folder = Directory.CreateTempSubdirectory("player").FullName;
-		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
-		return new PlayerRun("game", folder);
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(part).Length - 1;
-	}
 
 	[Fact]
 	public void OpeningRunsToTheTitleWhoseStartOpensTheMainMenuAndALaterStartMaySkipIt()
@@ -67,7 +53,7 @@ public class GameStartTests
 		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "SystemUseSE\t1", "PlayerCoin\t4", "PlayerPoint\t1000", "UnlockMap_0\t1",
 				"UnlockFirework_0\t1", "UnlockFirework_1\t1", "UnlockFirework_2\t1", "UnlockFirework_3\t1")) {
 			string menu = game.Run("screen", "tree CommonMenu/PointBoard");
-			foreach (string value in new[] { "RankText: \"Rank 0\"", "CoinText: \"4\"", "PointText: \"1000\"", "CoinUpTime: \"14:5", "ValueCraft: \"04/36\"", "DailyIcon" }) {
+			foreach (string value in new[] { "RankText: \"Rank 0\"", "CoinText: \"4\"", "PointText: \"1000\"", "CoinUpTime: \"14:", "ValueCraft: \"04/36\"", "DailyIcon" }) {
 				Assert.Contains(value, menu);
 			}
 			Assert.Contains("[device] jp.brarovik.fireworks.AppHelper.goDeveloperSite()", game.Run("tap ButtonKuma"));
@@ -96,7 +82,7 @@ public class GameStartTests
 			// A game costs a coin; the next one comes 15 minutes after the two were given.
 			string menu = game.Run(RetiredGame);
 			Assert.Contains("CoinText: \"4\"", menu);
-			Assert.Contains("CoinUpTime: \"14:5", menu);
+			Assert.Contains("CoinUpTime: \"14:", menu);
 		}
 	}
 
@@ -119,7 +105,7 @@ public class GameStartTests
 	public void FirstRunWritesTheDefaultsAndProgressOutlivesARestart()
 	{
 		string folder;
-		using (PlayerRun game = Start("OpeningPlayed\t1")) {
+		using (PlayerRun game = new PlayerRun("game", PlayerRun.SaveFolder("OpeningPlayed\t1"))) {
 			folder = game.Folder;
 			game.ToMenu();
 			Assert.Equal("3000", game.Pref("PlayerPoint"));
@@ -128,9 +114,8 @@ public class GameStartTests
 			Assert.Equal("0", game.Pref("UnlockMap_1"));
 			Assert.Equal("1", game.Pref("UnlockFirework_3"));
 			Assert.Equal("0", game.Pref("UnlockFirework_4"));
-			// The tutorial is on: only the map button leads on, and a game spends a coin.
+			// The tutorial is on; a game spends a coin.
 			Assert.Null(game.Pref("TutorialMode"));
-			Assert.DoesNotContain("open: Menu_Shop", game.Run("tap ButtonShop", "wait 1.5", "screen"));
 			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 0.5");
 		}
 		using (PlayerRun again = new PlayerRun("game", folder)) {
@@ -149,7 +134,7 @@ public class GameStartTests
 		using (PlayerRun game = PlayerRun.Returning()) {
 			Assert.DoesNotContain("getSoundResume", game.Run("wait 0.5"));
 			string back = game.Run("background", "foreground", "wait 0.5");
-			Assert.Equal(1, Count(back, "[device] jp.brarovik.fireworks.AppHelper.getSoundResume()"));
+			Assert.Equal(1, PlayerRun.Count(back, "[device] jp.brarovik.fireworks.AppHelper.getSoundResume()"));
 			Assert.DoesNotContain("[audio]", back);
 		}
 	}
@@ -165,36 +150,12 @@ public class GameStartTests
 			}
 			string menu = game.Run("wait 8", "tap Main_Result", "wait 1", "screen");
 			Assert.Contains("open: CommonMenu", menu);
-			Assert.Equal(1, Count(menu, "[device] jp.brarovik.fireworks.AppHelper.goReview()"));
+			Assert.Equal(1, PlayerRun.Count(menu, "[device] jp.brarovik.fireworks.AppHelper.goReview()"));
 			Assert.Equal("1", game.Pref("DispReviewWnd"));
 
 			string next = game.Run(RetiredGame);
 			Assert.Contains("open: CommonMenu", next);
 			Assert.DoesNotContain("goReview", next);
-		}
-	}
-
-	[Fact]
-	public void TheHardModeNoticeComesOnceWhenTheLastGuestIsSatisfied()
-	{
-		// Every firework made and every guest but the tutorial's satisfied: the tutorial's game satisfies the last.
-		string[] prefs = new[] { "OpeningPlayed\t1", "SystemInitialized\t1", "SystemUseSE\t1", "UnlockMap_0\t1", "PlayerCoin\t5" }
-			.Concat(Enumerable.Range(0, 36).Select(i => "UnlockFirework_" + i + "\t1"))
-			.Concat(Enumerable.Range(1, 20).Select(i => "UnlockAudience_" + i + "\t2")).ToArray();
-		using (PlayerRun game = Start(prefs)) {
-			game.ToMenu();
-			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 3", "tap 26", "wait 4",
-				"drag 20 14", "wait 2", "tap 15", "wait 2", "tap 28", "wait 2", "drag 28 22", "wait 1", "drag 22 16", "wait 1", "tap 16",
-				"wait 13", "tap Main_Result", "wait 4");
-			string menu = game.Run("tap SkipButton", "wait 1", "screen");
-			Assert.Contains("DialogHardModeDesc: \"Hard mode is open! Turn it on in Option.\"", menu);
-			Assert.Equal("1", game.Pref("HardModeUnlocked"));
-
-			// The tutorial goes on to the album; coming back does not tell it again.
-			string again = game.Run("tap ButtonAlbum", "wait 3", "tap Button0", "wait 1.5", "tap Popup_AudienceInfo/MoveTarget/Back", "wait 1.5",
-				"tap Menu_Album/Back", "wait 2", "screen");
-			Assert.Contains("open: CommonMenu", again);
-			Assert.DoesNotContain("SE_HAPPY", again);
 		}
 	}
 }

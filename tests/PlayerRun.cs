@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 
@@ -27,7 +28,7 @@ sealed class PlayerRun : IDisposable
 
 	public PlayerRun(string scene, string folder = null, int seed = 1)
 	{
-		Folder = folder ?? Directory.CreateTempSubdirectory("player").FullName;
+		Folder = folder ?? SaveFolder();
 		string dir = Path.GetDirectoryName(typeof(PlayerRun).Assembly.Location);
 		mContext = new Context(dir);
 		Type session = mContext.LoadFromAssemblyPath(Path.Combine(dir, "Player.dll")).GetType("Session");
@@ -42,12 +43,24 @@ sealed class PlayerRun : IDisposable
 	/// </summary>
 	public static PlayerRun Returning(params string[] prefs)
 	{
-		string folder = Directory.CreateTempSubdirectory("player").FullName;
-		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), new[] { "TutorialMode\t0", "OpeningPlayed\t1" });
-		File.AppendAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
-		PlayerRun game = new PlayerRun("game", folder);
+		PlayerRun game = new PlayerRun("game", SaveFolder(prefs.Prepend("OpeningPlayed\t1").Prepend("TutorialMode\t0").ToArray()));
 		game.ToMenu();
 		return game;
+	}
+
+	/// <summary>
+	/// A new folder whose save holds the given lines ("Key\tValue").
+	/// </summary>
+	public static string SaveFolder(params string[] prefs)
+	{
+		string folder = Directory.CreateTempSubdirectory("player").FullName;
+		File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
+		return folder;
+	}
+
+	public static int Count(string text, string part)
+	{
+		return text.Split(part).Length - 1;
 	}
 
 	/// <summary>

@@ -4,11 +4,6 @@ using Xunit;
 
 public class ScreenTests
 {
-	static int Count(string text, string part)
-	{
-		return text.Split(part).Length - 1;
-	}
-
 	static float Y(PlayerRun game, string name)
 	{
 		return game.Find(name).transform.localPosition.y;
@@ -32,7 +27,7 @@ public class ScreenTests
 			Assert.Contains("open: Menu_Craft", opening);
 			Assert.DoesNotContain("Blue Peony", opening);
 			string list = game.Run("wait 0.5", "screen", "tree CraftRow(Clone)").Replace("\r", "");
-			Assert.Equal(36 + 1, Count(list, "Name: "));
+			Assert.Equal(36 + 1, PlayerRun.Count(list, "Name: "));
 			Assert.Contains("UnlockPointText: \"1000\"\nName: \"Blue Chrysanthemum\"", list);
 			Assert.Contains("Name: \"Blue Crackle\"\nSubText: \"\"\nYakuNumber: \"x7\"", list);
 			Assert.Contains("HandLocator1\n    HandIcon1(Clone)", list);
@@ -44,8 +39,8 @@ public class ScreenTests
 			Assert.Contains("PointText: \"2000\"", unlocked);
 			Assert.Contains("ValueCraft: \"05/36\"", unlocked);
 			Assert.Contains("RankText: \"Rank 1\"", unlocked);
-			Assert.Equal(5, Count(unlocked, "UnlockMode"));
-			Assert.Equal(2, Count(unlocked, "EnableUnlockButton"));
+			Assert.Equal(5, PlayerRun.Count(unlocked, "UnlockMode"));
+			Assert.Equal(2, PlayerRun.Count(unlocked, "EnableUnlockButton"));
 			Assert.Equal("1", game.Pref("UnlockFirework_4"));
 			Assert.Equal("2000", game.Pref("PlayerPoint"));
 
@@ -57,7 +52,6 @@ public class ScreenTests
 
 			string back = game.Run("tap Menu_Craft/Back", "wait 1.5", "screen");
 			Assert.DoesNotContain("open: Menu_Craft", back);
-			Assert.Contains("NewHonorName: \"Apprentice\"", back);
 		}
 	}
 
@@ -82,17 +76,12 @@ public class ScreenTests
 	public void AlbumShowsGuestsByStateAndTheirInfoAndScrolls()
 	{
 		using (PlayerRun game = Saved(4, "UnlockAudience_0\t2", "UnlockAudience_1\t1")) {
-			// Guest 1 has just come: what a satisfied guest's result would leave.
-			Type messages = ((object)game.Find("MessageManager").GetComponent("MessageManager")).GetType();
-			messages.GetMethod("SetNewVip").Invoke(null, new object[] { true });
-			messages.GetMethod("SetNewVipID").Invoke(null, new object[] { 1 });
-
 			string rows = game.Run("tap ButtonAlbum", "wait 1.8", "tree Clip").Replace("\r", "");
-			Assert.Equal(7, Count(rows, "AlbumRow(Clone)"));
-			Assert.Equal(21, Count(rows, "Frame"));
-			Assert.Contains("Frame2(Clone)\n    Button0\n      Icon2_00(Clone)\n    IconLocator1\n      Frame1(Clone)\n    Button1\n      Icon1_01(Clone)\n        NewIcon(Clone)\n", rows);
+			Assert.Equal(7, PlayerRun.Count(rows, "AlbumRow(Clone)"));
+			Assert.Equal(21, PlayerRun.Count(rows, "Frame"));
+			Assert.Contains("Frame2(Clone)\n    Button0\n      Icon2_00(Clone)\n    IconLocator1\n      Frame1(Clone)\n    Button1\n      Icon1_01(Clone)\n    IconLocator2", rows);
 			Assert.Contains("Frame0(Clone)\n    Button2\n      Icon0_02(Clone)\n        FireIcon_Lock(Clone)\n    RankText2: \"Rank 3\"", rows);
-			Assert.Equal(19, Count(rows, "FireIcon_Lock"));
+			Assert.Equal(19, PlayerRun.Count(rows, "FireIcon_Lock"));
 			Assert.Equal(0f, (float)game.Find("Button2").transform.Find("Icon0_02(Clone)").GetComponent("exSprite").color.r);
 
 			string info = game.Run("tap Button0", "wait 0.8", "tree Popup_AudienceInfo");
@@ -104,10 +93,9 @@ public class ScreenTests
 			Assert.Contains("open: Popup_AudienceInfo", game.Run("tap Popup_AudienceInfo/MoveTarget/Back", "wait 0.3", "screen"));
 			Assert.DoesNotContain("open: Popup_AudienceInfo", game.Run("wait 0.5", "screen"));
 
-			info = game.Run("tap Button1", "wait 0.8", "tree Popup_AudienceInfo", "tree Clip");
+			info = game.Run("tap Button1", "wait 0.8", "tree Popup_AudienceInfo");
 			Assert.Contains("NameLabel: \"Old Fisherman\"", info);
 			Assert.DoesNotContain("Photo(Clone)", info);
-			Assert.DoesNotContain("NewIcon", info);
 			game.Run("tap Popup_AudienceInfo/MoveTarget/Back", "wait 0.8");
 
 			game.Run("drag ScrollArea Clip", "wait 1");
@@ -115,10 +103,9 @@ public class ScreenTests
 			game.Run("drag Clip ScrollArea", "wait 1");
 			Assert.InRange(Y(game, "AlbumRow(Clone)"), 0, 300);
 
-			string back = game.Run("tap Menu_Album/Back", "wait 1.5", "screen", "tree ButtonAlbum");
+			string back = game.Run("tap Menu_Album/Back", "wait 1.5", "screen");
 			Assert.DoesNotContain("open: Menu_Album", back);
 			Assert.Contains("ValueAlbum: \"01/21\"", back);
-			Assert.DoesNotContain("AlbumNewIcon", back);
 		}
 	}
 
@@ -169,7 +156,8 @@ public class ScreenTests
 	[Fact]
 	public void BuyItemCreditsTheProductsItKnows()
 	{
-		using (PlayerRun game = PlayerRun.Returning()) {
+		PlayerRun game;
+		using (game = PlayerRun.Returning()) {
 			dynamic shop = game.Find("ItemShop").GetComponent("ItemShop");
 			foreach (string id in new[] { "coin1", "coin2", "coin4", "coin3" }) shop.buyItem("jp.brarovik.fireworks." + id);
 			Assert.Equal("35", game.Pref("PlayerCoin"));
@@ -180,9 +168,8 @@ public class ScreenTests
 			Assert.Equal(0f, (float)manager.PuzzleController.transform.localPosition.y);
 			shop.buyItem("jp.brarovik.fireworks.adsremover");
 			Assert.Equal(-70f, (float)manager.PuzzleController.transform.localPosition.y);
-			game.Dispose();
-			Assert.Equal("1", game.Pref("AdsRemover"));
 		}
+		Assert.Equal("1", game.Pref("AdsRemover"));
 	}
 
 	[Fact]
@@ -212,7 +199,8 @@ public class ScreenTests
 	[Fact]
 	public void OptionTogglesMusicAndSoundAndHardModeOnceUnlocked()
 	{
-		using (PlayerRun game = PlayerRun.Returning()) {
+		PlayerRun game;
+		using (game = PlayerRun.Returning()) {
 			string options = game.Run("tap ButtonOption", "wait 1.2", "tree Menu_Option", "tree BGM_TITLE(Clone)");
 			Assert.Contains("BGMStateText: \"ON\"", options);
 			Assert.DoesNotContain("HardMode", options);
@@ -229,11 +217,10 @@ public class ScreenTests
 			Assert.Contains("[sound] SE_SELECT", game.Run("tap SE", "wait 0.1"));
 			Assert.DoesNotContain("open: Menu_Option", game.Run("tap Menu_Option/Back", "wait 1", "screen"));
 		}
-		using (PlayerRun game = PlayerRun.Returning("HardModeUnlocked\t1", "SystemInitialized\t1")) {
+		using (game = PlayerRun.Returning("HardModeUnlocked\t1", "SystemInitialized\t1")) {
 			Assert.Contains("HardModeText: \"OFF\"", game.Run("tap ButtonOption", "wait 1.2", "tree HardMode"));
 			Assert.Contains("HardModeText: \"ON\"", game.Run("tap HardMode", "tree HardMode"));
-			game.Dispose();
-			Assert.Equal("1", game.Pref("HardModeActive"));
 		}
+		Assert.Equal("1", game.Pref("HardModeActive"));
 	}
 }

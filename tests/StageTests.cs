@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -27,11 +26,7 @@ public class StageTests
 	// returning player's new save.
 	static PlayerRun Returning(int seed, string folder = null)
 	{
-		if (folder == null) {
-			folder = Directory.CreateTempSubdirectory("player").FullName;
-			File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), new[] { "TutorialMode\t0", "OpeningPlayed\t1" });
-		}
-		PlayerRun game = new PlayerRun("game", folder, seed);
+		PlayerRun game = new PlayerRun("game", folder ?? PlayerRun.SaveFolder("TutorialMode\t0", "OpeningPlayed\t1"), seed);
 		game.ToMenu();
 		return game;
 	}
@@ -233,7 +228,13 @@ public class StageTests
 			Assert.Contains("NewHonorName: \"Ball Roller\"", menu);
 			Assert.Contains("PointText: \"6232\"", menu);
 			Assert.Contains("ValueAlbum: \"03/21\"", menu);
-			Assert.Contains("DialogMapName: \"Harbour Town\"", game.Run("tap ButtonNewHonorClose", "wait 0.5", "tap ButtonMap", "wait 1", "screen"));
+
+			// The album marks the new guest until its info is seen.
+			Assert.Contains("NewIcon(Clone)", game.Run("tap ButtonNewHonorClose", "wait 0.5", "tap ButtonAlbum", "wait 3", "tree Button2"));
+			string seen = game.Run("tap Button2", "wait 1", "tap Popup_AudienceInfo/MoveTarget/Back", "wait 1", "tree Button2", "tap Menu_Album/Back", "wait 2", "screen");
+			Assert.DoesNotContain("NewIcon", seen);
+			Assert.DoesNotContain("AlbumNewIcon", game.Run("tree ButtonAlbum"));
+			Assert.Contains("DialogMapName: \"Harbour Town\"", game.Run("tap ButtonMap", "wait 1", "screen"));
 		}
 	}
 
@@ -257,6 +258,14 @@ public class StageTests
 			Assert.Contains("DialogHardModeDesc: \"Hard mode is open! Turn it on in Option.\"", menu);
 			Assert.Contains("HonorText: \"Fireworks King\"", menu);
 			Assert.Equal("1", game.Pref("HardModeUnlocked"));
+
+			// Both notices close with their buttons and do not come again.
+			string closed = game.Run("tap ButtonHardModeClose", "tap ButtonNewHonorClose", "wait 0.5", "screen");
+			Assert.DoesNotContain("DialogHardModeDesc", closed);
+			string again = game.Run("tap ButtonHelp", "wait 1.5", "tap Menu_Help/Back", "wait 1.5", "screen");
+			Assert.Contains("open: CommonMenu", again);
+			Assert.DoesNotContain("DialogHardModeDesc", again);
+			Assert.DoesNotContain("NewHonorName", again);
 		}
 	}
 }

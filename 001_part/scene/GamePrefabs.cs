@@ -128,33 +128,33 @@ public static class GamePrefabs
 			GameObject stage = SceneKit.Resource(string.Format("Map/Stage_{0:D2}", i), SceneKit.Prefab(string.Format("Stage_{0:D2}", i)));
 			SceneKit.Obj("Sky", stage);
 			SceneKit.Obj("Ground", stage, 0, -10);
-			Register(string.Format("Map/MapIcon_{0:D2}", i), Sprite("MapIcon", 200, 200, 0));
+			SceneKit.Resource(string.Format("Map/MapIcon_{0:D2}", i), Sprite("MapIcon", 200, 200, 0));
 		}
 		for (int i = 0; i < 21; i++) {
 			for (int state = 0; state < 3; state++) {
-				Register(string.Format("Audience/{0}/Icon_{1:D2}", state, i), Sprite(string.Format("Icon{0}_{1:D2}", state, i), 120, 120, 0));
+				SceneKit.Resource(string.Format("Audience/{0}/Icon_{1:D2}", state, i), Sprite(string.Format("Icon{0}_{1:D2}", state, i), 120, 120, 0));
 			}
-			Register(string.Format("Audience/MiniPhoto/Mini_{0:D2}", i), Sprite("Mini", 100, 100, 0));
-			Register(string.Format("Audience/Photo/Photo_{0:D2}", i), Sprite("Photo", 300, 300, 0));
+			SceneKit.Resource(string.Format("Audience/MiniPhoto/Mini_{0:D2}", i), Sprite("Mini", 100, 100, 0));
+			SceneKit.Resource(string.Format("Audience/Photo/Photo_{0:D2}", i), Sprite("Photo", 300, 300, 0));
 		}
-		Register("Audience/Icon_Lock", Sprite("Icon_Lock", 120, 120, 0));
+		SceneKit.Resource("Audience/Icon_Lock", Sprite("Icon_Lock", 120, 120, 0));
 		for (int i = 0; i < 3; i++) {
-			Register("IconFrame/Frame" + i, Sprite("Frame" + i, 140, 140, 0));
+			SceneKit.Resource("IconFrame/Frame" + i, Sprite("Frame" + i, 140, 140, 0));
 		}
-		Register("Fire/FireIcon_Lock", Sprite("FireIcon_Lock", 100, 100, 0));
+		SceneKit.Resource("Fire/FireIcon_Lock", Sprite("FireIcon_Lock", 100, 100, 0));
 		for (int i = 0; i < 36; i++) {
-			Register(string.Format("Fire/FireIcon_{0:D2}", i), Sprite("FireIcon", 100, 100, 0));
+			SceneKit.Resource(string.Format("Fire/FireIcon_{0:D2}", i), Sprite("FireIcon", 100, 100, 0));
 			int special = System.Array.IndexOf(SpecialFires, i);
-			Register(string.Format("Fire/FireBall_{0:D2}", i), Ball("FireBall", i, special < 0 ? 0 : special + 3));
+			SceneKit.Resource(string.Format("Fire/FireBall_{0:D2}", i), Ball("FireBall", i, special < 0 ? 0 : special + 3));
 		}
 		foreach (string logo in new string[] { "logo_ready_start", "logo_cong", "logo_turnover", "logo_highscore", "logo_finish", "logo_vip" }) {
-			SceneKit.Clips(Register("EffectPrefab/" + logo, Sprite(logo, 400, 120, 0)), 1, logo);
+			SceneKit.Clips(SceneKit.Resource("EffectPrefab/" + logo, Sprite(logo, 400, 120, 0)), 1, logo);
 		}
 		for (int i = 0; i < TutorialManager.CONTENTS_COUNT; i++) {
-			Register(string.Format("Tutorial/Tut{0:D2}", i), FillTutorial(SceneKit.Prefab("Tut"), i, null, null, null));
+			SceneKit.Resource(string.Format("Tutorial/Tut{0:D2}", i), FillTutorial(SceneKit.Prefab("Tut"), i, null, null, null));
 		}
 		for (int i = 0; i < 7; i++) {
-			GameObject page = Register("Prefab/Help/Help" + i, SceneKit.Prefab("Help"));
+			GameObject page = SceneKit.Resource("Prefab/Help/Help" + i, SceneKit.Prefab("Help"));
 			Help_ScrollElement help = page.AddComponent<Help_ScrollElement>();
 			help.LocalizeResourceKey = "GUI_HELP_DESC" + i;
 			help.ContentText = SceneKit.Label("ContentText", page, 0, -150);
@@ -190,11 +190,6 @@ public static class GamePrefabs
 		linker.Text = text;
 		linker.MessageBoard = board;
 		return go;
-	}
-
-	static GameObject Register(string path, GameObject prefab)
-	{
-		return SceneKit.Resource(path, prefab);
 	}
 
 	// A prefab with a sprite; with a lifetime it also destroys itself.

@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// Frame animations share one time step, set from the game's frame rate (0 while paused).
 /// </summary>
-public class EL_FrameAnimation : MonoBehaviour
+public static class EL_FrameAnimation
 {
 	private static float sTimeStep;
 

@@ -16,7 +16,6 @@ public class Session
 	{
 		Engine.Out = output;
 		PlayerPrefs.FilePath = prefsPath;
-		PlayerPrefs.Reload();
 		if (seed >= 0) UnityEngine.Random.seed = seed;
 		switch (scene) {
 		case "game": GameScene.Build(); break;

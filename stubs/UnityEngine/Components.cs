@@ -33,7 +33,7 @@ namespace UnityEngine
 		public float GetScreenHeight() { return Screen.height; }
 	}
 
-	public class Texture : Object { public int width, height; }
+	public class Texture : Object { }
 	public class Texture2D : Texture { }
 
 	public class Material : Object
@@ -78,9 +78,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float drag;
-		public float mass = 1;
 		public bool isKinematic;
-		public bool useGravity = true;
 		[NonSerialized] Vector3 mForce;
 
 		public Rigidbody() { Engine.sBodies.Add(this); }
@@ -91,7 +89,7 @@ namespace UnityEngine
 		internal void Integrate(float dt)
 		{
 			if (isKinematic || gameObject.isAsset || !gameObject.activeInHierarchy) { mForce = Vector3.zero; return; }
-			velocity += (mForce / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			velocity += (mForce + Physics.gravity) * dt;
 			velocity *= Mathf.Clamp01(1 - drag * dt);
 			mForce = Vector3.zero;
 			transform.position += velocity * dt;
@@ -132,9 +130,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -154,7 +149,7 @@ namespace UnityEngine
 					float d = box.Intersect(ray);
 					if (d >= 0 && d <= distance && d < best) {
 						best = d;
-						hit = new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) };
+						hit = new RaycastHit { collider = box };
 					}
 				}
 			}

@@ -11,10 +11,8 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float resumeAt;
-		internal Coroutine waitFor;
-		internal bool done;
 		internal int startedFrame;
 	}
 
@@ -154,8 +152,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = mb, startedFrame = FrameCount };
-			co.stack.Push(routine);
+			Coroutine co = new Coroutine { owner = mb, routine = routine, startedFrame = FrameCount };
 			sCoroutines.Add(co);
 			Advance(co);
 			return co;
@@ -164,32 +161,21 @@ namespace UnityEngine
 		static void RunCoroutines()
 		{
 			foreach (Coroutine co in sCoroutines.ToArray()) {
-				if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) {
-					co.done = true;
+				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) {
 					sCoroutines.Remove(co);
 					continue;
 				}
 				if (co.startedFrame == FrameCount || co.resumeAt > Time.time) continue;
-				if (co.waitFor != null && !co.waitFor.done) continue;
 				Advance(co);
 			}
 		}
 
+		// Runs to the next yield: null waits a frame, WaitForSeconds its time.
 		static void Advance(Coroutine co)
 		{
-			co.waitFor = null;
-			co.resumeAt = 0;
-			while (co.stack.Count > 0) {
-				IEnumerator top = co.stack.Peek();
-				if (!top.MoveNext()) { co.stack.Pop(); continue; }
-				object y = top.Current;
-				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
-				if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-				if (y is Coroutine) co.waitFor = (Coroutine)y;
-				return;
-			}
-			co.done = true;
-			sCoroutines.Remove(co);
+			if (!co.routine.MoveNext()) { sCoroutines.Remove(co); return; }
+			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
+			co.resumeAt = wait != null ? Time.time + wait.seconds : 0;
 		}
 
 		// Destroy takes effect at the end of the frame; a GameObject takes its children with it.
@@ -226,23 +212,13 @@ namespace UnityEngine
 			foreach (Component c in go.components) c.destroyed = true;
 			foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
 		}
-
-		// Forgets the scene, as a new start of the program would.
-		public static void Reset()
-		{
-			foreach (GameObject go in sObjects) MarkDestroyed(go);
-			sObjects.Clear(); sBehaviours.Clear(); sPendingAwake.Clear(); sCoroutines.Clear();
-			sInvokes.Clear(); sDestroyQueue.Clear(); sBodies.Clear(); sAnimations.Clear(); sAnimators.Clear();
-			Time.time = 0; Time.unscaledTime = 0; Time.timeScale = 1; FrameCount = 0;
-			QuitRequested = false;
-		}
 	}
 
 	public static class Time
 	{
 		public static float deltaTime = 1 / 60f;
 		public static float time;
-		public static float unscaledTime;
+		internal static float unscaledTime;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static float realtimeSinceStartup { get { return unscaledTime; } }

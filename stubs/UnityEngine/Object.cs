@@ -9,9 +9,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class Object
 	{
 		static int sNextID;
@@ -20,8 +17,6 @@ namespace UnityEngine
 		[NonSerialized] string mName = string.Empty;
 
 		public virtual string name { get { return mName; } set { mName = value; } }
-
-		public int GetInstanceID() { return instanceID; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -61,7 +56,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool isPrefabRoot;
 		[NonSerialized] Transform mTransform;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
@@ -167,15 +161,15 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
+
+		void Send(string methodName, object value, bool useValue, SendMessageOptions options)
 		{
 			bool received = false;
 			if (activeInHierarchy) {
 				foreach (Component c in components.ToArray()) {
-					if (c is MonoBehaviour && !c.destroyed) received |= Messages.Send(c, methodName, value, true);
+					if (c is MonoBehaviour && !c.destroyed) received |= Messages.Send(c, methodName, value, useValue);
 				}
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) {
@@ -209,7 +203,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } internal set { mGameObject = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
@@ -240,7 +233,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 
 		internal bool isActiveAndEnabled { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
@@ -323,7 +315,6 @@ namespace UnityEngine
 			GameObject dst = new GameObject(src.name, false);
 			dst.activeSelf = src.activeSelf;
 			dst.layer = src.layer;
-			dst.tag = src.tag;
 			map[src] = dst;
 			foreach (Component c in src.components) {
 				if (c.destroyed) continue;
@@ -345,7 +336,7 @@ namespace UnityEngine
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engineType && !f.IsPublic) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map));
 				}
 			}

@@ -48,9 +48,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, string> kv in Values) lines.Add(kv.Key + "\t" + kv.Value);
 			File.WriteAllLines(FilePath, lines);
 		}
-
-		// Forgets the values read, so the next read comes from the file.
-		public static void Reload() { sValues = null; }
 	}
 
 	public static class Resources
