@@ -39,7 +39,7 @@ namespace UnityEngine
 		// Where the player's output goes: logs, sounds, URLs and device calls.
 		public static TextWriter Out = Console.Out;
 		public static bool QuitRequested;
-		public static int FrameCount;
+		internal static int FrameCount;
 
 		public static void Print(string line) { Out.WriteLine(line); }
 
