@@ -87,17 +87,14 @@ public class GameStartTests
 	}
 
 	[Fact]
-	public void TheRefillStopsAtFiveAndLeavesMoreCoinsAndTheirTimeAlone()
+	public void AtFiveCoinsTheClockWaitsSoASpentCoinTakesAFullPeriod()
 	{
-		string before = DateTime.Now.AddMinutes(-40).ToString();
-		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "PlayerCoin\t4", "CoinUpDate\t" + before)) {
-			Assert.Contains("CoinText: \"5\"", game.Run("screen"));
-		}
-		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "PlayerCoin\t7", "CoinUpDate\t" + before)) {
-			string menu = game.Run("screen");
-			Assert.Contains("CoinText: \"7\"", menu);
-			Assert.DoesNotContain("CoinUpTime", menu);
-			Assert.Equal(before, game.Pref("CoinUpDate"));
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t5", "CoinUpDate\t" + DateTime.Now.AddHours(-2))) {
+			string menu = game.Run(RetiredGame);
+			Assert.Contains("CoinText: \"4\"", menu);
+			Assert.Contains("CoinUpTime: \"14:", menu);
+			Assert.Equal("4", game.Pref("PlayerCoin"));
+			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate")) < TimeSpan.FromMinutes(1));
 		}
 	}
 

@@ -36,9 +36,11 @@ public class CoinState : EL_Singleton<CoinState> {
 	void Update() {
 		
 		// The timed refill only tops up to ADD_MAX_COIN. Coins above that, such as bought ones,
-		// are left alone and the timer does not run.
+		// are left alone, and the clock stays at now so the next coin takes a full period.
 		if(KumaStatus.GetCoin() >= ADD_MAX_COIN) {
 			isUpdateEnable = false;
+			lastUpdatedDate = System.DateTime.Now;
+			GameData.SetCoinUpDate(lastUpdatedDate.ToString());
 			return;
 		}
 		else {
