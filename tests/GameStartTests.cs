@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 public class GameStartTests
@@ -75,9 +76,9 @@ public class GameStartTests
 	[Fact]
 	public void CoinsComeBackOneEveryFifteenMinutesFromTheSavedTime()
 	{
-		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t3", "CoinUpDate\t" + DateTime.Now.AddMinutes(-40))) {
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t3", "CoinUpDate\t" + DateTime.Now.AddMinutes(-40).ToString(CultureInfo.InvariantCulture))) {
 			Assert.Contains("CoinText: \"5\"", game.Run("screen"));
-			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate")) < TimeSpan.FromMinutes(1));
+			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate"), CultureInfo.InvariantCulture) < TimeSpan.FromMinutes(1));
 
 			// A game costs a coin; the next one comes 15 minutes after the two were given.
 			string menu = game.Run(RetiredGame);
@@ -89,12 +90,12 @@ public class GameStartTests
 	[Fact]
 	public void AtFiveCoinsTheClockWaitsSoASpentCoinTakesAFullPeriod()
 	{
-		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t5", "CoinUpDate\t" + DateTime.Now.AddHours(-2))) {
+		using (PlayerRun game = PlayerRun.Returning("SystemInitialized\t1", "UnlockMap_0\t1", "PlayerCoin\t5", "CoinUpDate\t" + DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture))) {
 			string menu = game.Run(RetiredGame);
 			Assert.Contains("CoinText: \"4\"", menu);
 			Assert.Contains("CoinUpTime: \"14:", menu);
 			Assert.Equal("4", game.Pref("PlayerCoin"));
-			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate")) < TimeSpan.FromMinutes(1));
+			Assert.True(DateTime.Now - DateTime.Parse(game.Pref("CoinUpDate"), CultureInfo.InvariantCulture) < TimeSpan.FromMinutes(1));
 		}
 	}
 
@@ -102,6 +103,9 @@ public class GameStartTests
 	public void FirstRunWritesTheDefaultsAndProgressOutlivesARestart()
 	{
 		string folder;
+		// The saved times are read back after the device's locale changes.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
 		using (PlayerRun game = new PlayerRun("game", PlayerRun.SaveFolder("OpeningPlayed\t1"))) {
 			folder = game.Folder;
 			game.ToMenu();
@@ -115,10 +119,12 @@ public class GameStartTests
 			Assert.Null(game.Pref("TutorialMode"));
 			game.Run("tap ButtonMap", "wait 2.5", "tap ButtonStart", "wait 0.5", "tap DialogGameYes", "wait 0.5");
 		}
+		CultureInfo.CurrentCulture = culture;
 		using (PlayerRun again = new PlayerRun("game", folder)) {
 			again.ToMenu();
 			string menu = again.Run("screen");
 			Assert.Contains("CoinText: \"4\"", menu);
+			Assert.Contains("CoinUpTime: \"14:", menu);
 			Assert.Contains("PointText: \"3000\"", menu);
 			Assert.Contains("ValueCraft: \"04/36\"", menu);
 			Assert.Contains("\"Tap Game to choose a map.\"", menu);

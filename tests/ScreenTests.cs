@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -148,7 +149,7 @@ public class ScreenTests
 			Assert.Contains("PointText: \"6000\"", game.Run("tap ButtonShop", "wait 1.8", "tap DailyBonus", "wait 1", "screen"));
 		}
 		// A later boot day brings a new present.
-		using (PlayerRun game = PlayerRun.Returning("DailyPresent\t0", "BootServerTime\t" + DateTime.Now.AddDays(-1))) {
+		using (PlayerRun game = PlayerRun.Returning("DailyPresent\t0", "BootServerTime\t" + DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture))) {
 			Assert.Contains("PointText: \"6000\"", game.Run("tap ButtonShop", "wait 1.8", "tap DailyBonus", "wait 1", "screen"));
 		}
 	}

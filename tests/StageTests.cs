@@ -101,21 +101,24 @@ public class StageTests
 			Assert.Contains("BlueTimeText: \"118\"", pair);
 
 			// 8 + 5*4 = 28 points fill map 0's gauge of 25: guest 0 comes, favourite orange x2.
-			string chain = game.Run("tap 11", "wait 0.1", "screen", "wait 1.5", "tree 10", "tree 17", "tree VipIconArea", "screen").Replace("\r", "");
+			string chain = game.Run("tap 11", "wait 0.1", "screen", "wait 1.5", "tree 11", "tree 22", "tree VipIconArea", "screen").Replace("\r", "");
 			Assert.Contains("ChainText: \"8 Chain\"", chain);
 			Assert.Contains("[sound] BGM_VIPPER", chain);
-			Assert.Contains("10\n  SpecialBall1(Clone)", chain);
-			Assert.Contains("17\n  SpecialBall1(Clone)", chain);
+			Assert.Contains("11\n  SpecialBall1(Clone)", chain);
+			Assert.Contains("22\n  SpecialBall1(Clone)", chain);
 			Assert.Contains("FavIconLocator\n      HandIcon3(Clone)\n    FavNum: \"x2\"\n  Icon0_00(Clone)", chain);
 			Assert.Contains("Score: \"29\"", chain);
 
-			// Three blue specials are fire 0: 29 + (10 + 3*5) * 2.1 + 100.
-			string hand = game.Run("tap 11", "wait 0.1", "screen", "wait 1.5", "tree FireLauncher");
+			// A row drag lines up three blue specials, fire 0: 29 + (10 + 3*5) * 2.1 + 100.
+			string hand = game.Run("drag 22 23", "wait 0.5", "tap 11", "wait 0.1", "screen", "wait 1.5", "tree FireLauncher");
 			Assert.Contains("FireworksNameCutin(Clone): \"Blue Peony\"", hand);
 			Assert.Contains("[sound] SE_ERASE3", hand);
 			Assert.Contains("FireBall(Clone)", hand);
-			string burst = game.Run("wait 3", "tree FireLauncher", "screen");
-			Assert.Contains("[sound] SE_EXPLOSION", burst);
+			// The shell bursts for 1.5 s and is then destroyed.
+			string burning = game.Run("wait 1.6", "tree FireLauncher");
+			Assert.Contains("[sound] SE_EXPLOSION", burning);
+			Assert.Contains("Ignition", burning);
+			string burst = game.Run("wait 1.4", "tree FireLauncher", "screen");
 			Assert.DoesNotContain("(Clone)", burst.Substring(0, burst.IndexOf("> screen")));
 			Assert.Contains("Score: \"181\"", burst);
 		}
@@ -124,9 +127,17 @@ public class StageTests
 	public void CombosBreakBelowTheEraseThresholdALoneSpecialStaysAndScrollModeMovesNothing()
 	{
 		using (PlayerRun game = PlayerRun.Returning()) {
-			game.Run(StartStage);
-			// The board is no larger than the view: in scroll mode a drag only takes a turn.
-			string scroll = game.Run("tap MapScroll", "drag 4 10", "wait 0.5", "tree 10", "tap MapScroll", "tap 11", "wait 0.1", "screen").Replace("\r", "");
+			game.Run(StartStage.Take(5).ToArray());
+			// At 120 turns the counter punches once; restarted every frame it stayed at half size.
+			float largest = 0;
+			for (int i = 0; i < 30; i++) {
+				game.Run("wait 0.1");
+				largest = System.Math.Max(largest, (float)game.Find("BlueTimeText").transform.localScale.x);
+			}
+			Assert.True(largest > 1.5f);
+			// The board is no larger than the view: in scroll mode a drag moves nothing and takes no
+			// turn; nor does a tap while the board is busy.
+			string scroll = game.Run("tap MapScroll", "drag 4 10", "wait 0.5", "tree 10", "tap MapScroll", "tap 11", "tap 15", "wait 0.1", "screen").Replace("\r", "");
 			Assert.Contains("10\n  Ball2(Clone)", scroll);
 			Assert.Contains("ChainText: \"5 Chain\"", scroll);
 			Assert.Contains("ComboValue: \"1  Hit\"", scroll);
@@ -138,7 +149,7 @@ public class StageTests
 			string alone = game.Run("tap 8", "wait 0.5", "tap 11", "wait 0.5", "tree 11", "screen").Replace("\r", "");
 			Assert.DoesNotContain("ComboValue", alone);
 			Assert.Contains("11\n  SpecialBall1(Clone)", alone);
-			Assert.Contains("BlueTimeText: \"115\"", alone);
+			Assert.Contains("BlueTimeText: \"116\"", alone);
 		}
 	}
 
@@ -222,6 +233,8 @@ public class StageTests
 			Assert.Contains("[url] https://twitter.com/intent/tweet?text=I%20satisfied%20Lantern%20Seller%20at%20Riverside", tweet);
 			Assert.Contains("RewardDialogText", tweet);
 			Assert.Equal("6232", game.Pref("PlayerPoint"));
+			// The guard behind the reward dialog takes a tap beside it.
+			Assert.Contains("RewardDialogText", game.Run("tap FeedFaceBook", "wait 1", "screen"));
 
 			// Once rewarded, the share button leaves like any other tap.
 			string menu = game.Run("tap RewardDialogOk", "wait 1", "tap FeedTwitter", "wait 1", "screen");
@@ -235,6 +248,19 @@ public class StageTests
 			Assert.DoesNotContain("NewIcon", seen);
 			Assert.DoesNotContain("AlbumNewIcon", game.Run("tree ButtonAlbum"));
 			Assert.Contains("DialogMapName: \"Harbour Town\"", game.Run("tap ButtonMap", "wait 1", "screen"));
+		}
+	}
+
+	[Fact]
+	public void HardModeJudgesTheGuestOnItsHardTarget()
+	{
+		// Guest 2's favourite gives 135 of its hard target 240: half satisfied, and play goes on.
+		string[] save = Save("UnlockFirework_4\t1", "PlayerCoin\t2", "UnlockAudience_2\t1", "HardModeUnlocked\t1", "HardModeActive\t1");
+		using (PlayerRun game = PlayerRun.Returning(save)) {
+			string played = game.Run(SatisfyGuest2.Concat(new[] { "wait 2", "tree VipIconArea", "screen" }).ToArray());
+			Assert.Contains("FireworksNameCutin(Clone): \"Blue Chrysanthemum\"", played);
+			Assert.Contains("Icon1_02(Clone)", played);
+			Assert.DoesNotContain("open: Main_Result", played);
 		}
 	}
 

@@ -212,6 +212,7 @@ public class Album_ScrollController : MonoBehaviour {
 
 			// Reset on every press so a tap that follows a finished drag is not ignored.
 			isScrollEnded = false;
+			prevInputPosition = eventPos;
 
             isInertialScroll = false;
             inertialThreshold = 0;

@@ -29,11 +29,10 @@ public class CircleHoming : MonoBehaviour {
         mDest = destPos.transform.position;
         currVelocity = Vector3.zero;
 
-        Vector3 diff = mDest - mCurr;
+        Vector3 diff = mCurr - mDest;
         r = diff.magnitude;
-        // Angle from the x axis only, in the range 0 to pi, so a target below the start gives the
-        // mirrored angle. If start and target share x and y, this divides by zero and gives NaN.
-        theta = Mathf.Acos(diff.x / Mathf.Sqrt(diff.x * diff.x + diff.y * diff.y));
+        // Angle of the start as seen from the target, so the spiral begins where the object is.
+        theta = Mathf.Atan2(diff.y, diff.x);
         Debug.Log( "CUR" + mCurr + "  DST" + mDest + "   r" + r );
 
         elapsedTime = 0;

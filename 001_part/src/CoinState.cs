@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class CoinState : EL_Singleton<CoinState> {
 
@@ -21,11 +22,11 @@ public class CoinState : EL_Singleton<CoinState> {
 		string dateTime = GameData.GetCoinUpDate();
 		
 		if(dateTime != null && dateTime != string.Empty) {
-			lastUpdatedDate = System.DateTime.Parse(dateTime);
+			lastUpdatedDate = System.DateTime.Parse(dateTime, CultureInfo.InvariantCulture);
 		}
 		else {
 			lastUpdatedDate = System.DateTime.Now;
-			GameData.SetCoinUpDate(lastUpdatedDate.ToString());
+			GameData.SetCoinUpDate(lastUpdatedDate.ToString(CultureInfo.InvariantCulture));
 			GameData.Save();
 		}
 		
@@ -40,7 +41,7 @@ public class CoinState : EL_Singleton<CoinState> {
 		if(KumaStatus.GetCoin() >= ADD_MAX_COIN) {
 			isUpdateEnable = false;
 			lastUpdatedDate = System.DateTime.Now;
-			GameData.SetCoinUpDate(lastUpdatedDate.ToString());
+			GameData.SetCoinUpDate(lastUpdatedDate.ToString(CultureInfo.InvariantCulture));
 			return;
 		}
 		else {
@@ -67,7 +68,7 @@ public class CoinState : EL_Singleton<CoinState> {
 				}
 
 				// The clock resets to now, so any part of a period left over is dropped.
-				GameData.SetCoinUpDate(now.ToString());
+				GameData.SetCoinUpDate(now.ToString(CultureInfo.InvariantCulture));
 				lastUpdatedDate = now;
 				GameData.Save();
 

@@ -20,7 +20,7 @@ public class DialogPurchased : EX2D_GUIController {
 
 		Dialog.transform.localScale = new Vector3 (1, 0, 1);
 		// Scales only y from 0 to 1 over 1 s in local space, then calls OnComplete on this object.
-		iTween.ScaleTo (Dialog, iTween.Hash ( "y", 1f, "time", 1f, "isLocal", true, "oncomplete", "OnComplete" ));
+		iTween.ScaleTo (Dialog, iTween.Hash ( "y", 1f, "time", 1f, "isLocal", true, "oncomplete", "OnComplete", "oncompletetarget", gameObject ));
 	}
 	void OnComplete() {
 		DialogText.gameObject.SetActiveRecursively(true);

@@ -88,9 +88,8 @@ public class EX2D_GUIController : MonoBehaviour {
 				touchPhase = TouchPhase.Ended;
 				touchCount = 0;
 			}
-			// Any pointer movement overrides Began or Ended, so a click whose frame also moves is
-			// reported as Moved and its release is not routed.
-			if( mPrevInputPosition != Input.mousePosition )
+			// Pointer movement outside a release is reported as Moved.
+			else if( mPrevInputPosition != Input.mousePosition )
 			{
 				touchPhase = TouchPhase.Moved;
 			}
@@ -187,6 +186,7 @@ public class EX2D_GUIController : MonoBehaviour {
 			// Input stays disabled until the open animation ends; CheckTransition enables it.
 			gameObject.animation.Play( OpenAnimationName );
 			currentState = State.Opening;
+			ControllerEnabled = false;
 		}
 		else
 		{
@@ -214,6 +214,7 @@ public class EX2D_GUIController : MonoBehaviour {
 		{
 			gameObject.animation.Play( CloseAnimationName );
 			currentState = State.Closing;
+			ControllerEnabled = false;
 		}
 		else
 		{

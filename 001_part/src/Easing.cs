@@ -14,17 +14,17 @@ public static class Easing
 		}
 		
 		/// <summary>
-		/// With noOverShoot, the result is clamped to lie between b and c, whichever is larger.
+		/// With noOverShoot, the result is clamped to lie between the start b and the end b + c.
 		/// </summary>
 		public static float EaseIn(float t, float b, float c, float d, bool noOverShoot) {
 			float ret = EaseIn(t, b, c, d);
 			if(!noOverShoot) return ret;
 			
-			if(b < c) {
-				ret = Mathf.Min(Mathf.Max(ret, b), c);
+			if(0 < c) {
+				ret = Mathf.Min(Mathf.Max(ret, b), b + c);
 			}
 			else {
-				ret = Mathf.Min(Mathf.Max(ret, c), b);
+				ret = Mathf.Min(Mathf.Max(ret, b + c), b);
 			}
 			return ret;
 		}
@@ -56,7 +56,6 @@ public static class Easing
 	    
 		public static float EaseOut(float t, float b, float c, float d) {
 	        t /= d;
-	        t--;
 	        return -c*t*(t-2) + b;
 	    }
 	    
@@ -64,7 +63,7 @@ public static class Easing
 	        t /= d/2;
 	        if (t < 1) return c/2*t*t + b;
 	        t--;
-	        return c/2*(t*(t-2) - 1) + b;
+	        return -c/2*(t*(t-2) - 1) + b;
 	    }
 	}
 
@@ -88,11 +87,11 @@ public static class Easing
 			float ret = EaseOut(t, b, c, d);
 			if(!noOverShoot) return ret;
 			
-			if(b < c) {
-				ret = Mathf.Min(Mathf.Max(ret, b), c);
+			if(0 < c) {
+				ret = Mathf.Min(Mathf.Max(ret, b), b + c);
 			}
 			else {
-				ret = Mathf.Min(Mathf.Max(ret, c), b);
+				ret = Mathf.Min(Mathf.Max(ret, b + c), b);
 			}
 			return ret;
 		}

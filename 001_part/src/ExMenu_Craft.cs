@@ -16,7 +16,7 @@ public class ExMenu_Craft : EX2D_GUIController
 	public override void Open(bool isAnimation)
 	{
 		LocalizeTextureLoader.LoadTexture("GUI_Fires");
-		isAnimation = false;
+		this.isAnimation = false;
 		CurrentPoint.text = KumaStatus.GetPoint().ToString();
 		ConfirmDialog.SetActiveRecursively(false);
 		// The clip, backing and bottom line stay hidden while the menu opens, and OnOpened turns

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds upward force each frame; once startDrag is set it fades to black and slows down.
+/// Adds upward force each frame; after time seconds it fades to black and slows down.
 /// </summary>
 public class FW_Gravity : MonoBehaviour {
 public float force;
@@ -27,6 +27,8 @@ public float addForceAmount = 10;
 	{
 		if (rigidbody)
 		rigidbody.AddForce(0,force,0);
+		elapsed += Time.deltaTime;
+		if (elapsed >= time) startDrag = true;
 	
 	 if (startDrag == true)
 		{

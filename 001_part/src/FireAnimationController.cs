@@ -43,12 +43,10 @@ public class FireAnimationController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Advances by the fixed step once per frame, so playback speed follows frame rate, not
-		// wall time.
-		TotalTime += Time.fixedDeltaTime;
+		TotalTime += Time.deltaTime;
 		if (TotalTime > StartTime)
 		{
-			AnimTime += Time.fixedDeltaTime;
+			AnimTime += Time.deltaTime;
 			// Measured from zero, not from StartTime, so a delayed start begins partway along the
 			// colour curve.
 			AnimVal = Mathf.Clamp(TotalTime / EndTime, 0f, 1f);

@@ -30,17 +30,18 @@ public class FireScaleController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		TotalTime += Time.fixedDeltaTime;
+		TotalTime += Time.deltaTime;
 		if (TotalTime > StartTime)
 		{
-			AnimTime += Time.fixedDeltaTime;
+			AnimTime += Time.deltaTime;
 			// Unlike the sprite controller, time counts from StartTime, so the curves start at 0.
 			AnimVal = Mathf.Clamp((TotalTime-StartTime) / EndTime, 0f, 1f);
 			// if next object needed to create
-			if (isLastBang && TotalTime-StartTime >= EndTime && CallBackClass != null && MethodToInvoke != string.Empty)
+			if (isLastBang && !isStopped && TotalTime-StartTime >= EndTime && CallBackClass != null && MethodToInvoke != string.Empty)
 			{
-				// Sent on every frame once the end is reached.
+				// With isOnce it is sent once, and the animation stops at its end.
 				CallBackClass.SendMessage(MethodToInvoke, SendMessageOptions.DontRequireReceiver);
+				isStopped = isOnce;
 			}
 			if (isStopped == false)
 			{

@@ -57,7 +57,7 @@ public class Firework_anim : MonoBehaviour {
 		//オフセットを計算
 		offset = new Vector2(
 			uIndex * size.x,
-			1.0f - vIndex * size.y
+			1.0f - size.y - vIndex * size.y
 		);
 		//スプライトにオフセット
 		renderer.material.SetTextureOffset("_MainTex",offset);

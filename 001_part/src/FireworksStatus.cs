@@ -18,7 +18,7 @@ public class FireworksStatus : EL_Singleton<FireworksStatus> {
 	}
 	
 	public static bool IsUnlocked(int index) {
-		if(index < 0 || index > GameData.FIREWORKS_SPECIAL_NUM) {
+		if(index < 0 || index >= GameData.FIREWORKS_SPECIAL_NUM) {
 			return false;
 		}
 		return unlockState[index];
@@ -28,7 +28,7 @@ public class FireworksStatus : EL_Singleton<FireworksStatus> {
 	/// The cache and the saved value are written together so they stay in step.
 	/// </summary>
 	public static void SetUnlocked(int index, bool val) {
-		if(index < 0 || index > GameData.FIREWORKS_SPECIAL_NUM) {
+		if(index < 0 || index >= GameData.FIREWORKS_SPECIAL_NUM) {
 			return;
 		}
 		unlockState[index] = val;

@@ -217,7 +217,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 
 		EX2D_GUIController controller = mInstance.Debugger.GetComponent< EX2D_GUIController >();
 		if( controller != null ) {
-			controller.ControllerEnabled = true;
+			controller.ControllerEnabled = false;
 			controller.gameObject.SetActiveRecursively( false );
 		}
 	}

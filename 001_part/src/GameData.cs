@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -640,15 +641,15 @@ public class GameData : EL_Singleton<GameData>
 			if(beforeBootDate.Equals(string.Empty))
 			{
 				sIsDairyPresentEnable = true;
-				// ToString here and DateTime.Parse below both use the current culture. A culture
-				// change between runs can make the stored text fail to parse.
-				PlayerPrefs.SetString(BOOT_SERVER_TIME,bootDate.ToString());
+				// Written and read in the invariant culture, so a change of locale between runs
+				// still reads it.
+				PlayerPrefs.SetString(BOOT_SERVER_TIME,bootDate.ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt(DAILY_PRESENT_SLOT,1);
 				sIsDailyPresentSlot = true;
 			}
 			else
 			{
-				DateTime preDate = DateTime.Parse(beforeBootDate);
+				DateTime preDate = DateTime.Parse(beforeBootDate, CultureInfo.InvariantCulture);
 				TimeSpan span = bootDate - preDate;
 				// A new day is detected when the day, month or year field is larger than the
 				// stored one. For example, day 3 after day 2 of the same month counts. Otherwise
@@ -656,7 +657,7 @@ public class GameData : EL_Singleton<GameData>
 				if(bootDate.Day > preDate.Day || bootDate.Month > preDate.Month || bootDate.Year > preDate.Year)
 				{
 					sIsDairyPresentEnable = true;
-					PlayerPrefs.SetString(BOOT_SERVER_TIME,bootDate.ToString());
+					PlayerPrefs.SetString(BOOT_SERVER_TIME,bootDate.ToString(CultureInfo.InvariantCulture));
 					PlayerPrefs.SetInt(DAILY_PRESENT_SLOT,1);
 					sIsDailyPresentSlot = true;
 				}

@@ -51,8 +51,8 @@ public class GaugeController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Once time passes ChargeTime the final scale is written and updating stops. The eased value
-	/// is computed, but the scale written is the target fraction.
+	/// The scale eases from the last value to the new one over ChargeTime, then the final scale is
+	/// written and updating stops.
 	/// </summary>
 	private void Update()
 	{
@@ -62,17 +62,17 @@ public class GaugeController : MonoBehaviour {
 			
 			if ( time <= ChargeTime )
 			{
-				float val = Easing.Exponential.EaseOut ( time, (lastValue / MaxValue), (currentValue / MaxValue), ChargeTime );
+				float val = Easing.Exponential.EaseOut ( time, (lastValue / MaxValue), ((currentValue - lastValue) / MaxValue), ChargeTime );
 				
 				Vector3 scale = ForeGauge.localScale;
 				
 				if ( isVertical )
 				{
-					scale.y = currentValue / MaxValue;
+					scale.y = val;
 				}
 				else
 				{
-					scale.x = currentValue / MaxValue;
+					scale.x = val;
 				}
 				
 				ForeGauge.localScale = scale;
@@ -102,7 +102,7 @@ public class GaugeController : MonoBehaviour {
 	public void ResetGauge()
 	{
 		currentValue = initValue;
-		isValueChanged = false;
+		isValueChanged = true;
 	}
 	
 	/// <summary>
@@ -125,6 +125,7 @@ public class GaugeController : MonoBehaviour {
 		lastValue = currentValue;
 		currentValue = vaild_val;
 		isValueChanged = true;
+		time = 0;
 	}
 	
 	/// <summary>

@@ -85,7 +85,7 @@ public class GaugeController2 : EL_Singleton<GaugeController2> {
 	public void ResetGauge()
 	{
 		currentValue = initValue;
-		isValueChanged = false;
+		isValueChanged = true;
 	}
 	
 	/// <summary>

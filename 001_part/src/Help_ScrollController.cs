@@ -66,13 +66,13 @@ public class Help_ScrollController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first touch has priority; with no touch the mouse acts as a touch, and Moved is the
-	/// default phase.
+	/// The first touch has priority; with no touch the mouse acts as a touch, and only a held
+	/// button moves.
 	/// </summary>
 	void CheckTouch()
 	{
 		Vector3 touchPos;
-		TouchPhase phase = TouchPhase.Moved;
+		TouchPhase phase = TouchPhase.Stationary;
 		int touchCount = Input.touchCount;
 		if( Input.touchCount > 0 ) {
 			touchPos = Input.GetTouch( 0 ).position;		

@@ -33,9 +33,9 @@ public class LevelTable : MonoBehaviour
 	// 経験値高を与えると、そこからレベルを逆算する
 	public int	GetLvFromCurrentExp(int currentExp)
 	{
-		int lvup = 1;
+		int lvup = MAX_LV;
 		
-		// Returns the first level whose cumulative total exceeds the exp, or 1 if none does.
+		// Returns the first level whose cumulative total exceeds the exp, or MAX_LV if none does.
 		for(int i = 0; i < MAX_LV ; i++)
 		{
 			if(currentExp < GetNextExp(i))

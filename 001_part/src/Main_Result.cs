@@ -504,7 +504,14 @@ public class Main_Result : EX2D_GUIController
                         SoundPool.PlaySE("SE_SELECT");
                         bg.SetActiveRecursively(false);
                         Close( true );
-                        GameManager.EndStage();
+                        if( isEndingDetect )
+                        {
+                            GameManager.EndStageWithEnding();
+                        }
+                        else
+                        {
+                            GameManager.EndStage();
+                        }
                     }
                 }
                 else
@@ -744,7 +751,8 @@ public class Main_Result : EX2D_GUIController
         }
 
         // ガード(全画面アクティブタップガード)-- 必ずガードを業とか表示する順序を考えて消すこと
-        DialogGuard.SetActiveRecursively(false);
+        // The guard stays behind the reward dialog until its OK closes both.
+        DialogGuard.SetActiveRecursively(success);
     }
     
     // 完了ダイアログ

@@ -23,14 +23,14 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	}
 	
 	public static bool IsUnlocked(int index) {
-		if(index < 0 || index > GameData.MAP_NUM) {
+		if(index < 0 || index >= GameData.MAP_NUM) {
 			return false;
 		}
 		return unlockState[index];
 	}
 	
 	public static void SetUnlocked(int index, bool val) {
-		if(index < 0 || index > GameData.MAP_NUM) {
+		if(index < 0 || index >= GameData.MAP_NUM) {
 			return;
 		}
 		unlockState[index] = val;
@@ -57,7 +57,7 @@ public class MapStatus : EL_Singleton<MapStatus> {
 	}
 	
 	public static void SetHiScore(int index, int val) {
-		if(index < 0 || index > GameData.MAP_NUM) {
+		if(index < 0 || index >= GameData.MAP_NUM) {
 			return;
 		}
 		// The score is stored as given. Comparing it with the old best is up to the caller.

@@ -57,8 +57,8 @@ public class Popup_AudienceInfo : EX2D_GUIController
 		NameLabel.text = GameString.GetString( ap.info.LocalizeKey );
 
 		int favoriteFireID = ap.info.FavoriteFireID;
-		// A negative FavoriteFireID means there is no favorite, and the previous label text is
-		// left as it is.
+		// A negative FavoriteFireID means there is no favorite, and the name stays empty.
+		FavoriteFireName.text = string.Empty;
 		if( favoriteFireID >= 0 )
 		{
 			string fireLocalizeKey = Parameters.Fireworks.GetFire( favoriteFireID ).LocalizeKey;

@@ -412,17 +412,15 @@ public class PuzzleLogic : MonoBehaviour {
 		}
 		do {
 			int len = selectList.Count;
-			// The int overload excludes the upper bound, so the last candidate is never chosen.
-			// The loop runs at least once and fails on an empty list or when there are fewer
-			// candidates than createCount.
-			int selectIndex = Random.Range( 0, len - 1 );
+			// The int overload excludes the upper bound, so any candidate can be chosen.
+			int selectIndex = Random.Range( 0, len );
 			Vector2 refPos	= selectList[selectIndex];
 			int x			= (int)refPos.x;
 			int y			= (int)refPos.y;
 			Cell.SetMask( x, y , PuzzleCell.MASK_YAKU );
 			selectList.RemoveAt( selectIndex );
 			requestCreateCount --;
-		} while( requestCreateCount > 0 );
+		} while( requestCreateCount > 0 && selectList.Count > 0 );
 	}
 
 	private void Erase() {
@@ -510,8 +508,8 @@ public class PuzzleLogic : MonoBehaviour {
 			}
 			moveCount = count;
 
-			// Refills moveCount + 1 cells from the top of the stock downward.
-			for ( int j = PuzzleCell.STAGE_STOCK_Y - 1; j >= PuzzleCell.STAGE_STOCK_Y - 1 - moveCount; j -- ) {
+			// Refills the moveCount cells emptied at the top of the stock.
+			for ( int j = PuzzleCell.STAGE_STOCK_Y - 1; j > PuzzleCell.STAGE_STOCK_Y - 1 - moveCount; j -- ) {
 				Cell.Set ( i, j, Random.Range( 1, BlockTypes ) );
 			}
 		}
@@ -659,7 +657,7 @@ public class PuzzleLogic : MonoBehaviour {
 				}
 				audiencePoint	+= apply;
 				
-				int safeDivider = CurrentAudience.SatisfactionPoint;
+				int safeDivider = GameData.GetHardModeActive() ? CurrentAudience.HardModeSatisfactionPoint : CurrentAudience.SatisfactionPoint;
 				// Guards the division below against a zero SatisfactionPoint.
 				if ( safeDivider == 0 ) {
 					safeDivider = 1;

@@ -6,8 +6,8 @@ public class PuzzlePiece : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The object name must be an integer; if it isn't, TryParse sets pieceID to 0, not -1.
-		int.TryParse ( gameObject.name, out pieceID );
+		// The object name must be an integer; if it isn't, pieceID stays -1.
+		if ( !int.TryParse ( gameObject.name, out pieceID ) ) pieceID = -1;
 	}
 
 	public	int		GetID() {

@@ -60,6 +60,7 @@ public class PuzzleUIController : MonoBehaviour
 	private int   cellOffsetY = 0;
 	int maxCellOffsetX = 0;
 	int maxCellOffsetY = 0;
+	private int punchedTurn = -1;
     	
    	//スライド
 	private bool[] slidingPanel = new bool[6 * 6];
@@ -182,6 +183,7 @@ public class PuzzleUIController : MonoBehaviour
 		elapsedPlayTime = 0.0f;
 
 		isRedTurn = false;
+		punchedTurn = -1;
 		TimeText = BlueTimeText;
 		BlueTimeText.gameObject.SetActiveRecursively(true);
 		RedTimeText.gameObject.SetActiveRecursively(false);
@@ -271,8 +273,8 @@ public class PuzzleUIController : MonoBehaviour
 		// マウス操作
 		else
 		{
-			// Mouse fallback builds a touch phase from button events. Any cursor movement
-			// overrides to Moved, even with the button up, and then relies on mBeginTouchID for
+			// Mouse fallback builds a touch phase from button events. Cursor movement outside a
+			// release gives Moved, even with the button up, and then relies on mBeginTouchID for
 			// filtering.
 			if (Input.GetMouseButtonDown(0)) {
 				phase = TouchPhase.Began;
@@ -284,8 +286,7 @@ public class PuzzleUIController : MonoBehaviour
 				phase = TouchPhase.Ended;
 				touchCount = 0;
 			}
-			
-			if (mPrevInputPosition != Input.mousePosition) {
+			else if (mPrevInputPosition != Input.mousePosition) {
 				phase = TouchPhase.Moved;
 				touchCount = 1;
 			}
@@ -777,8 +778,9 @@ public class PuzzleUIController : MonoBehaviour
 		
 		
 		//タイム切り替わりパンチ
-		if (remainTimeInt % 10 == 0 || (isRedTurn && remainTimeInt % 5 == 0)) 
+		if (remainTimeInt != punchedTurn && (remainTimeInt % 10 == 0 || (isRedTurn && remainTimeInt % 5 == 0))) 
 		{
+			punchedTurn = remainTimeInt;
 			TimeText.gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 1.0f);
 			
 			iTween.PunchScale(TimeText.gameObject, iTween.Hash("name","TurnAnim","x", 1.8f ,"y", 1.8f, "time", 0.9f));
@@ -1157,14 +1159,6 @@ public class PuzzleUIController : MonoBehaviour
 			return;
 		}
 		
-		// The turn is marked as used before the tutorial and busy checks, so it is flagged even
-		// when those checks reject the tap.
-		if (!Property.USE_TIME)
-		{
-			useTurn = true;
-			TimeText.text = Mathf.CeilToInt(PlayTimeLeft).ToString();
-		}
-		
 		int px = touchId % 6;
 		int py = touchId / 6;
 		
@@ -1195,6 +1189,13 @@ public class PuzzleUIController : MonoBehaviour
 		}
 		
 		isActionRequested = true;
+		
+		// The turn is used only by a tap that the tutorial and busy checks let through.
+		if (!Property.USE_TIME)
+		{
+			useTurn = true;
+			TimeText.text = Mathf.CeilToInt(PlayTimeLeft).ToString();
+		}
 		
 		Logic.SetTouchRequest(nid, px + cellOffsetX, py + cellOffsetY);
 	}
@@ -1416,8 +1417,9 @@ public class PuzzleUIController : MonoBehaviour
 		}
 		else
 		{
-			// Nothing moves, so the action ends here.
+			// Nothing moves, so the action ends here and takes no turn.
 			isActionRequested = false;
+			useTurn = false;
 		}
 	}
 

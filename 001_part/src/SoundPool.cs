@@ -74,6 +74,7 @@ public class SoundPool : EL_ObjectPool<SoundPool>
 			return sCurrentBGM;
 		}
 		
+		StopBGM();
 		sCurrentBGM = Generate(sBGMMap[iID].Object, Vector3.zero, Quaternion.identity);
 		sCurrentBGMID = iID;
 		return sCurrentBGM;

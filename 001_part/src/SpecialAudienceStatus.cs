@@ -30,14 +30,14 @@ public class SpecialAudienceStatus : EL_Singleton<SpecialAudienceStatus> {
 	}
 	
 	public static State GetState(int index) {
-		if(index < 0 || index > GameData.AUDIENCE_NUM) {
+		if(index < 0 || index >= GameData.AUDIENCE_NUM) {
 			return State.Locked;
 		}
 		return currentState[index];
 	}
 	
 	public static void SetState(int index, State val) {
-		if(index < 0 || index > GameData.AUDIENCE_NUM) {
+		if(index < 0 || index >= GameData.AUDIENCE_NUM) {
 			return;
 		}
 		currentState[index] = val;
@@ -65,14 +65,14 @@ public class SpecialAudienceStatus : EL_Singleton<SpecialAudienceStatus> {
 	}
 	
 	public static bool GetHardModeState(int index) {
-		if(index < 0 || index > GameData.AUDIENCE_NUM) {
+		if(index < 0 || index >= GameData.AUDIENCE_NUM) {
 			return false;
 		}
 		return hardState[index];
 	}
 	
 	public static void SetHardModeState(int index, bool val) {
-		if(index < 0 || index > GameData.AUDIENCE_NUM) {
+		if(index < 0 || index >= GameData.AUDIENCE_NUM) {
 			return;
 		}
 		hardState[index] = val;

@@ -35,12 +35,12 @@ public static class Util
 			total += data[i];
 		}
 		
-		int val = (int)(Random.Range(0.0f,1.0f) * total);
+		int val = Random.Range(0, total);
 		total = 0;
 		int ret = -1;
 		for(int i=0;i<data.Length;i++){
 			total += data[i];
-			if(total >= val){
+			if(total > val){
 				ret = i;
 				break;
 			}

@@ -30,9 +30,8 @@ public class Explosion : MonoBehaviour
         {
             audio.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
         }
-        // explosionColors must not be empty. For example, 4 colours with a random value of 0.6
-        // give index 2.
-        var explosionColor = explosionColors[(int)(UnityEngine.Random.value * explosionColors.Length)];
+        // explosionColors must not be empty; each colour is equally likely.
+        var explosionColor = explosionColors[UnityEngine.Random.Range(0, explosionColors.Length)];
         if (glow)
             glow.material.SetColor("_TintColor", new Color(explosionColor.r, explosionColor.g, explosionColor.b, 0.1f));
         if (explosionDetail)

@@ -28,12 +28,12 @@ public class Rocket : MonoBehaviour
 
     public virtual System.Collections.IEnumerator Start()
     {
-        renderer.material.SetColor("_TintColor", colors[(int)(UnityEngine.Random.value * colors.Length)]);
+        renderer.material.SetColor("_TintColor", colors[UnityEngine.Random.Range(0, colors.Length)]);
         // Starts the sound at a random offset between 0.5 and 3 s.
         audio.time = UnityEngine.Random.Range(0.5f, 3);
         // The fuse time is between timeMin and timeMax. colors and explosions must not be empty.
         yield return new WaitForSeconds(UnityEngine.Random.Range(timeMin, timeMax));
-        var explosionInstance = (Transform)Instantiate(explosions[(int)(UnityEngine.Random.value * explosions.Length)], transform.position, transform.rotation);
+        var explosionInstance = (Transform)Instantiate(explosions[UnityEngine.Random.Range(0, explosions.Length)], transform.position, transform.rotation);
         explosionInstance.transform.parent = GameObject.Find("RocketLauncher").transform;
         if (glow)
             UnityEngine.Object.Destroy(glow.gameObject);

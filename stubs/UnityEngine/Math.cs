@@ -173,7 +173,7 @@ namespace UnityEngine
 		public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
 		public static float Sin(float v) { return (float)Math.Sin(v); }
 		public static float Cos(float v) { return (float)Math.Cos(v); }
-		public static float Acos(float v) { return (float)Math.Acos(v); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
 	}
