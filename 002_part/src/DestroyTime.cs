@@ -1,16 +1,10 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class DestroyTime : MonoBehaviour
 {
     public float time;
-
-    public DestroyTime()
-    {
-    }
 
     public virtual System.Collections.IEnumerator Start()
     {
@@ -18,9 +12,5 @@ public class DestroyTime : MonoBehaviour
         // Only stops new particles after `time` seconds; the object itself is never destroyed
         // here.
         particleEmitter.emit = false;
-    }
-
-    public virtual void Main()
-    {
     }
 }

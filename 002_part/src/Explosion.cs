@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Explosion : MonoBehaviour
@@ -36,7 +33,7 @@ public class Explosion : MonoBehaviour
             glow.material.SetColor("_TintColor", new Color(explosionColor.r, explosionColor.g, explosionColor.b, 0.1f));
         if (explosionDetail)
             renderer.material.SetColor("_TintColor", explosionColor);
-        if (isBasicExplosion == true)
+        if (isBasicExplosion)
         {
             renderer.material.SetColor("_TintColor", explosionColor);
         }
@@ -70,9 +67,5 @@ public class Explosion : MonoBehaviour
             // for basic or detail explosions.
             cracklingInstance.renderer.material.SetColor("_TintColor", renderer.material.GetColor("_TintColor"));
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

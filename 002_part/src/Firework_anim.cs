@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Firework_anim : MonoBehaviour
@@ -13,13 +11,13 @@ public class Firework_anim : MonoBehaviour
     public int totalCells;
     public int fps;
     public Vector2 offset;
-    private int index = default(int);
+    private int index;
     public bool AnimationColor;
     public AnimationCurve ColorAnim;
     public AnimationCurve AlphaAnim;
     public Color[] emitColor;
-    private float AnimTime = default(float);
-    private float AnimLength = default(float);
+    private float AnimTime;
+    private float AnimLength;
 
     public Firework_anim()
     {
@@ -65,9 +63,5 @@ public class Firework_anim : MonoBehaviour
         // emitColor needs at least two entries. The loop phase from 0 to 1 drives colour between
         // them and alpha via AlphaAnim.
         renderer.material.SetColor("_TintColor", new Vector4(Mathf.Lerp(emitColor[0].r, emitColor[1].r, ColorAnim.Evaluate(Mathf.Repeat(AnimTime / AnimLength, 1))), Mathf.Lerp(emitColor[0].g, emitColor[1].g, ColorAnim.Evaluate(Mathf.Repeat(AnimTime / AnimLength, 1))), Mathf.Lerp(emitColor[0].b, emitColor[1].b, ColorAnim.Evaluate(Mathf.Repeat(AnimTime / AnimLength, 1))), Mathf.Lerp(0, 1, AlphaAnim.Evaluate(Mathf.Repeat(AnimTime / AnimLength, 1)))));
-    }
-
-    public virtual void Main()
-    {
     }
 }

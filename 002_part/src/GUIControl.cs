@@ -1,23 +1,16 @@
 using System;
-using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class GUIControl : MonoBehaviour
 {
-    private bool flyMode = default(bool);
+    private bool flyMode;
     public float speed;
     public RocketLauncher rocketLauncher;
     public GUITexture blackScreen;
     public bool finaleOver;
     private Vector3 pos;
     private Quaternion rot;
-
-    public GUIControl()
-    {
-    }
 
     public virtual void OnGUI()
     {
@@ -36,7 +29,7 @@ public class GUIControl : MonoBehaviour
                 // Every click starts another CountDown alongside any already running.
                 StartCoroutine_Auto(CountDown());
             }
-            if (true == flyMode || Input.GetKeyDown("f"))
+            if (flyMode || Input.GetKeyDown("f"))
                 GUI.Label(new Rect(Screen.width / 2, 1 / Screen.height / 2 + 50, 100, 100), "Press F to exit/begin FlyMode!");
         }
     }
@@ -62,14 +55,13 @@ public class GUIControl : MonoBehaviour
         }
         if (finaleOver)
         {
-            var tempAlpha = blackScreen.color.a + 0.1f * Time.deltaTime;
             var color = blackScreen.color;
-            color.a = tempAlpha;
+            color.a += 0.1f * Time.deltaTime;
             blackScreen.color = color;
             // Volume falls by only about 0.1 over that 5 s fade.
             audio.volume = audio.volume - 0.02f * Time.deltaTime;
         }
-        if (flyMode == true)
+        if (flyMode)
         {
             transform.Translate(new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")) * Time.deltaTime * speed);
             Screen.lockCursor = true;
@@ -91,9 +83,5 @@ public class GUIControl : MonoBehaviour
     {
         pos = transform.position;
         rot = transform.rotation;
-    }
-
-    public virtual void Main()
-    {
     }
 }

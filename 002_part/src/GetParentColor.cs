@@ -1,8 +1,5 @@
 [System.Serializable]
 public class GetParentColor : UnityEngine.MonoBehaviour {
-    public GetParentColor() {
-    }
-
     public virtual void Update() {
         // Without a parent the tint stays as is; with one, it is copied every frame, so parent
         // tint changes follow.

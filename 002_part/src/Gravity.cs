@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Gravity : MonoBehaviour
@@ -11,9 +8,9 @@ public class Gravity : MonoBehaviour
     public float time;
     public bool useColors;
     public float addForceAmount;
-    private bool startDrag = default(bool);
+    private bool startDrag;
     private Color col = Color.white;
-    private Color colBackup = default(Color);
+    private Color colBackup;
 
     public Gravity()
     {
@@ -25,7 +22,7 @@ public class Gravity : MonoBehaviour
     {
         if (rigidbody)
             rigidbody.AddForce(0, force, 0);
-        if (startDrag == true)
+        if (startDrag)
         {
             // Once the drag phase starts, the tint moves toward black, drag grows by 0.15 and
             // force drops by addForceAmount each frame.
@@ -60,9 +57,5 @@ public class Gravity : MonoBehaviour
         // Anything other than a boxed Color throws here. The call must come before Start to change
         // the tint.
         col = (Color)color;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,8 +1,5 @@
 [System.Serializable]
 public class RandomRotation : UnityEngine.MonoBehaviour {
-    public RandomRotation() {
-    }
-
     public virtual void Start() {
         // Runs once at start, so each instance keeps one random orientation.
         this.transform.rotation = UnityEngine.Random.rotation;

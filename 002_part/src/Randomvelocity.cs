@@ -20,7 +20,7 @@ public class Randomvelocity : UnityEngine.MonoBehaviour {
     public virtual void NewDir() {
         this.randomx = UnityEngine.Random.Range(-this.speed, this.speed);
         // With useYrandom off, y keeps its last value, which is zero unless set elsewhere.
-        if (this .useYrandom) this.randomy = UnityEngine.Random.Range(-this.speed, this.speed);
+        if (this.useYrandom) this.randomy = UnityEngine.Random.Range(-this.speed, this.speed);
         this.randomz = UnityEngine.Random.Range(-this.speed, this.speed);
     }
 

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Rocket : MonoBehaviour
@@ -14,10 +11,6 @@ public class Rocket : MonoBehaviour
     public Transform[] explosions;
     public Color[] colors;
     public ParticleEmitter glow;
-
-    public Rocket()
-    {
-    }
 
     public virtual void Update()
     {
@@ -39,9 +32,5 @@ public class Rocket : MonoBehaviour
             UnityEngine.Object.Destroy(glow.gameObject);
         // The rocket is not destroyed here; only its emission stops.
         particleEmitter.emit = false;
-    }
-
-    public virtual void Main()
-    {
     }
 }

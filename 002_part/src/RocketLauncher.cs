@@ -20,9 +20,8 @@ public class RocketLauncher : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Launch() {
-        var stopped = true;
         // A set stop flag skips launching entirely.
-        if (this.stop == stopped) return;
+        if (this.stop) return;
         this.time = UnityEngine.Random.Range(this.timeMin, this.timeMax);
         // Fires only after the random cooldown has passed, so extra calls do nothing; with timeMin
         // 0.2 and timeMax 1, gaps fall between 0.2 and 1 seconds.

@@ -4,7 +4,4 @@ public class SmokeSettingsClass {
     /// Random velocity range that UpdateSettings applies to every smoke emitter.
     /// </summary>
     public UnityEngine.Vector3 randomVelocity;
-
-    public SmokeSettingsClass() {
-    }
 }

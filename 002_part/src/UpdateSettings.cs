@@ -8,38 +8,35 @@ public class UpdateSettings : UnityEngine.MonoBehaviour {
     public SmokeSettingsClass smokeSettings;
     public float glowGrow;
 
-    public UpdateSettings() {
-    }
-
     /// <summary>
     /// Copies colors by index into every firework and the rocket; each target array must be at
     /// least as long as colors or indexing throws.
     /// </summary>
     public virtual void ChangeColors() {
         var fireworkIndex = 0;
-        while (fireworkIndex < UnityScript.Lang.Extensions.get_length(this.fireWorks)) {
+        while (fireworkIndex < this.fireWorks.Length) {
             var colorIndex = 0;
-            while (colorIndex < UnityScript.Lang.Extensions.get_length(this.colors)) {
+            while (colorIndex < this.colors.Length) {
                 this.fireWorks[fireworkIndex].explosionColors[colorIndex] = this.colors[colorIndex];
                 colorIndex++;
             }
             fireworkIndex++;
         }
         var rocketColorIndex = 0;
-        while (rocketColorIndex < UnityScript.Lang.Extensions.get_length(this.colors)) {
+        while (rocketColorIndex < this.colors.Length) {
             this.rocket.colors[rocketColorIndex] = this.colors[rocketColorIndex];
             rocketColorIndex++;
         }
     }
 
     /// <summary>
-    /// Every glow object needs a ParticleAnimator, or the cast result is null and setting sizeGrow
+    /// Every glow object needs a ParticleAnimator, or GetComponent returns null and setting sizeGrow
     /// throws.
     /// </summary>
     public virtual void SmokeSettings() {
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(this.smokeEffects); i++)
+        for (var i = 0; i < this.smokeEffects.Length; i++)
             this.smokeEffects[i].rndVelocity = this.smokeSettings.randomVelocity;
-        for (var j = 0; j < UnityScript.Lang.Extensions.get_length(this.glowEffects); j++)
-            ((UnityEngine.ParticleAnimator)this.glowEffects[j].GetComponent(typeof(UnityEngine.ParticleAnimator))).sizeGrow = this.glowGrow;
+        for (var j = 0; j < this.glowEffects.Length; j++)
+            this.glowEffects[j].GetComponent<UnityEngine.ParticleAnimator>().sizeGrow = this.glowGrow;
     }
 }

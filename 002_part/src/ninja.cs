@@ -1,8 +1,5 @@
 [System.Serializable]
 public class ninja : UnityEngine.MonoBehaviour {
-    public ninja() {
-    }
-
     /// <summary>
     /// anim must name a clip on this object's Animation component.
     /// </summary>
