@@ -128,7 +128,7 @@ public static class GameContent
 	/// </summary>
 	public static Fire[] Fires()
 	{
-		Fire[] fires = new Fire[36];
+		Fire[] fires = new Fire[GameData.FIREWORKS_SPECIAL_NUM];
 		for(int i = 0; i < fires.Length; i++)
 		{
 			Fire fire = new Fire();
@@ -139,7 +139,7 @@ public static class GameContent
 			fire.IgnitionScore = 100 + 50 * i;
 			fire.AudiencePoint = 10 + 5 * i;
 			// Fires 0-3 are free; 4-7 cost 1000-2500, within the starting 3000.
-			fire.UnlockPoint = i < 4 ? 0 : 1000 + 500 * (i - 4);
+			fire.UnlockPoint = i < GameData.FIREWORKS_NORMAL_NUM ? 0 : 1000 + 500 * (i - GameData.FIREWORKS_NORMAL_NUM);
 			fire.HandLength = 2 + i / 4;
 			fire.Hand = new int[fire.HandLength];
 			for(int j = 0; j < fire.HandLength; j++)
@@ -153,7 +153,7 @@ public static class GameContent
 
 	public static SpecialAudience[] Audiences()
 	{
-		SpecialAudience[] guests = new SpecialAudience[21];
+		SpecialAudience[] guests = new SpecialAudience[GameData.AUDIENCE_NUM];
 		for(int i = 0; i < guests.Length; i++)
 		{
 			SpecialAudience guest = new SpecialAudience();
@@ -176,7 +176,7 @@ public static class GameContent
 
 	public static Stage[] Stages()
 	{
-		Stage[] stages = new Stage[7];
+		Stage[] stages = new Stage[GameData.MAP_NUM];
 		for(int i = 0; i < stages.Length; i++)
 		{
 			Stage stage = new Stage();
@@ -315,7 +315,7 @@ public static class GameContent
 		{
 			Add(list, table[i], table[i + 1]);
 		}
-		for(int i = 0; i < 36; i++)
+		for(int i = 0; i < GameData.FIREWORKS_SPECIAL_NUM; i++)
 		{
 			Add(list, string.Format("FIRE_NAME_{0:D2}", i), colourNames[i % 4] + " " + fireKinds[i / 4]);
 		}

@@ -124,13 +124,13 @@ public static class GamePrefabs
 		}
 
 		// What the code loads by path.
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < GameData.MAP_NUM; i++) {
 			GameObject stage = SceneKit.Resource(string.Format("Map/Stage_{0:D2}", i), SceneKit.Prefab(string.Format("Stage_{0:D2}", i)));
 			SceneKit.Obj("Sky", stage);
 			SceneKit.Obj("Ground", stage, 0, -10);
 			SceneKit.Resource(string.Format("Map/MapIcon_{0:D2}", i), Sprite("MapIcon", 200, 200, 0));
 		}
-		for (int i = 0; i < 21; i++) {
+		for (int i = 0; i < GameData.AUDIENCE_NUM; i++) {
 			for (int state = 0; state < 3; state++) {
 				SceneKit.Resource(string.Format("Audience/{0}/Icon_{1:D2}", state, i), Sprite(string.Format("Icon{0}_{1:D2}", state, i), 120, 120, 0));
 			}
@@ -142,7 +142,7 @@ public static class GamePrefabs
 			SceneKit.Resource("IconFrame/Frame" + i, Sprite("Frame" + i, 140, 140, 0));
 		}
 		SceneKit.Resource("Fire/FireIcon_Lock", Sprite("FireIcon_Lock", 100, 100, 0));
-		for (int i = 0; i < 36; i++) {
+		for (int i = 0; i < GameData.FIREWORKS_SPECIAL_NUM; i++) {
 			SceneKit.Resource(string.Format("Fire/FireIcon_{0:D2}", i), Sprite("FireIcon", 100, 100, 0));
 			int special = System.Array.IndexOf(SpecialFires, i);
 			SceneKit.Resource(string.Format("Fire/FireBall_{0:D2}", i), Ball("FireBall", i, special < 0 ? 0 : special + 3));

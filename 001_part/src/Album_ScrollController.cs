@@ -34,7 +34,7 @@ public class Album_ScrollController : MonoBehaviour {
 	public void LoadElements() {
 		// Spectator count; the loop steps by three, so 21 gives 7 rows with ids 0 to 20 and stage
 		// i/3 for each row.
-		int numElems = 21;
+		int numElems = GameData.AUDIENCE_NUM;
         int elemIdx = 0;
         hatenaIconPrefab = Resources.Load("Fire/FireIcon_Lock");
 		for (int i=0; i<numElems; i+=3) {

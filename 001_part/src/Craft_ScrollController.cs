@@ -41,7 +41,7 @@ public class Craft_ScrollController : MonoBehaviour {
 
         // Firework count; firework i is shown in row i at 165 units apart, so row 10 sits at y
         // -1650.
-        int numElems = 36;
+        int numElems = GameData.FIREWORKS_SPECIAL_NUM;
         for (int i = 0; i < numElems; i++) {
             Fire fObj = Parameters.Fireworks.GetFire(i);
             string fName = GameString.GetString(fObj.LocalizeKey);

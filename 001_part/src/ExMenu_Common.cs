@@ -222,12 +222,12 @@ public class ExMenu_Common : EX2D_GUIController {
 		CoinText.text = KumaStatus.GetCoin().ToString();
 		PointText.text = KumaStatus.GetPoint().ToString();
 		// Zero-padded to two digits, so 7 unlocked shows "07/36"; the album uses "/21".
-		ValueCraft.text = string.Format("{0:D2}", FireworksStatus.GetUnlockedCount() ) + "/" + 36;
-		ValueAlbum.text = string.Format("{0:D2}", SpecialAudienceStatus.GetUnlockedCount() ) + "/" + 21;
+		ValueCraft.text = string.Format("{0:D2}", FireworksStatus.GetUnlockedCount() ) + "/" + GameData.FIREWORKS_SPECIAL_NUM;
+		ValueAlbum.text = string.Format("{0:D2}", SpecialAudienceStatus.GetUnlockedCount() ) + "/" + GameData.AUDIENCE_NUM;
 		RankText.text = "Rank " + KumaStatus.GetHonor().ToString();
 
 		// At 5 coins or more the recovery countdown is hidden.
-		if( KumaStatus.GetCoin() >= 5 )
+		if( KumaStatus.GetCoin() >= CoinState.ADD_MAX_COIN )
 		{
 			CoinUpTimeLabel.gameObject.SetActiveRecursively( false );
 			CoinUpTime.gameObject.SetActiveRecursively( false );

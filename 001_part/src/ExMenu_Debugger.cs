@@ -9,7 +9,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 		// Each loop covers guest indices 0 to 20, 21 entries, and saves after every change.
 		case "AllVipOff":
 			int i = 0;
-			int max = 21;
+			int max = GameData.AUDIENCE_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				SpecialAudienceStatus.SetState(i, SpecialAudienceStatus.State.Locked);
@@ -18,7 +18,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 			break;
 
 		case "AllVipAppear":
-			max = 21;
+			max = GameData.AUDIENCE_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				SpecialAudienceStatus.SetState(i, SpecialAudienceStatus.State.NotSatisfied);
@@ -27,7 +27,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 			break;
 
 		case "AllVipComp":
-			max = 21;
+			max = GameData.AUDIENCE_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				SpecialAudienceStatus.SetState(i, SpecialAudienceStatus.State.Satisfied);
@@ -37,7 +37,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 
 		// Firework indices run from 0 to 35.
 		case "AllFireOff":
-			max = 36;
+			max = GameData.FIREWORKS_SPECIAL_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				FireworksStatus.SetUnlocked(i, false);
@@ -46,7 +46,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 			break;
 
 		case "AllFireOn":
-			max = 36;
+			max = GameData.FIREWORKS_SPECIAL_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				FireworksStatus.SetUnlocked(i, true);
@@ -56,7 +56,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 
 		// Map indices run from 0 to 6.
 		case "AllMapOn":
-			max = 7;
+			max = GameData.MAP_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				MapStatus.SetUnlocked(i, true);
@@ -65,7 +65,7 @@ public class ExMenu_Debugger : EX2D_GUIController
 			break;
 
 		case "AllMapOff":
-			max = 7;
+			max = GameData.MAP_NUM;
 			for (i = 0; i < max; ++i)
 			{
 				MapStatus.SetUnlocked(i, false);

@@ -140,22 +140,22 @@ public class ExMenu_MapSelect : EX2D_GUIController
 	{
 		int currentMapID = MapStatus.GetCurrentMap();
 		// Stage IDs wrap on a ring of 7. With current map 6 the next is (6 + 1) % 7 = 0.
-		int slideIconIndex = ( currentMapID + 1 ) % 7;
+		int slideIconIndex = ( currentMapID + 1 ) % GameData.MAP_NUM;
 		int lastIconIndex = currentMapID - 1;
 		// Going backwards can go negative, so add 7 instead of using %. With current map 0 the
 		// previous is 7 + (-1) = 6.
 		if( lastIconIndex < 0 )
 		{
-			lastIconIndex = 7 + lastIconIndex;
+			lastIconIndex = GameData.MAP_NUM + lastIconIndex;
 		}
 		
 		// Minorな位置にもうひとつ表示する
-		int lastslideIndex = ( currentMapID + 2 ) % 7;
+		int lastslideIndex = ( currentMapID + 2 ) % GameData.MAP_NUM;
 		// With current map 1 this is -1, which wraps to 6. With map 0 it is -2, which wraps to 5.
 		int farLastIconIndex = currentMapID - 2;
 		if( farLastIconIndex < 0 )
 		{
-			farLastIconIndex = 7 + farLastIconIndex;
+			farLastIconIndex = GameData.MAP_NUM + farLastIconIndex;
 		}
 		
 		Stage currStage = Parameters.Stages.GetStage( currentMapID );
@@ -374,7 +374,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		}
 		
 		int currMapIndex = MapStatus.GetCurrentMap();
-		int nextMapIndex = (currMapIndex + 1) % 7;
+		int nextMapIndex = (currMapIndex + 1) % GameData.MAP_NUM;
 		MapStatus.SetCurrentMap( nextMapIndex );
 		GameData.Save();
 		UpdateVipperID();
@@ -393,7 +393,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		int lastMapIndex = currMapIndex - 1;
 		if( lastMapIndex < 0 )
 		{
-			lastMapIndex = 7 + lastMapIndex;
+			lastMapIndex = GameData.MAP_NUM + lastMapIndex;
 		}
 		MapStatus.SetCurrentMap( lastMapIndex );
 		GameData.Save();

@@ -292,7 +292,7 @@ public class ExMenu_OpeningAnimation : EX2D_GUIController {
 			case 0:
 				return ANIMATION_Z_POS_TB;
 			case 1:
-				return 0;
+				return ANIMATION_Z_POS;
 			
 			default:
 				return ANIMATION_Z_POS_TB;

@@ -35,7 +35,7 @@ public class FireLauncher : MonoBehaviour
 	void Start ()
 	{
 		// Slots 0 to 35 map to fire definitions; the other methods assume the same count of 36.
-		int count = 36;
+		int count = GameData.FIREWORKS_SPECIAL_NUM;
 		fireBallsPath = new string[count];
 		fireBalls = new Object[count];
 		for (int i = 0; i < count; i++) {
@@ -54,7 +54,7 @@ public class FireLauncher : MonoBehaviour
 				debugLaunchInterval = 0;
 				Launch(debugIndex);
 				// Debug mode cycles through all 36 fires, one per second.
-				debugIndex = (debugIndex + 1) % 36;
+				debugIndex = (debugIndex + 1) % GameData.FIREWORKS_SPECIAL_NUM;
 			}
 		}
 		else if (isOpeningMode == true)
@@ -93,7 +93,7 @@ public class FireLauncher : MonoBehaviour
 
 	public void UnloadAllFireResources()
 	{
-		for (int i = 0; i < 36; i++)
+		for (int i = 0; i < GameData.FIREWORKS_SPECIAL_NUM; i++)
 		{
 			fireBalls[i] = null;
 		}
@@ -127,7 +127,7 @@ public class FireLauncher : MonoBehaviour
 	{
 		if (cat == Category.Special)
 		{
-			if (index < 0 || index >= 36)
+			if (index < 0 || index >= GameData.FIREWORKS_SPECIAL_NUM)
 				return;
 
 			LoadFireResource(index);

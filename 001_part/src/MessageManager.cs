@@ -99,7 +99,7 @@ public class MessageManager : EL_Singleton<MessageManager>
 	{
 		int kumaPoint = KumaStatus.GetPoint();
 		
-		for (int i = 0; i < 36; ++i) {
+		for (int i = 0; i < GameData.FIREWORKS_SPECIAL_NUM; ++i) {
 			if (FireworksStatus.IsUnlocked(i)) {
 				continue;	
 			}

@@ -477,7 +477,7 @@ public class PuzzleUIController : MonoBehaviour
 							if (panelType >= 11)
 							{
 								isYaku = true;
-								typeID = panelType - 10;
+								typeID = panelType - PuzzleLogic.SP_BLOCK_INDEX;
 
 								if (hand < 0)
 								{
@@ -534,7 +534,7 @@ public class PuzzleUIController : MonoBehaviour
 					}
 					
 					//プラスなら別の色に切り替え
-					if ((Cell.GetMask(i + cellOffsetX, j + cellOffsetY) & 16) == 16) 
+					if ((Cell.GetMask(i + cellOffsetX, j + cellOffsetY) & PuzzleCell.MASK_YAKU) == PuzzleCell.MASK_YAKU) 
 					{	
 						int index = j * 6 + i;
 						Vector3 pos = Icons[index].transform.position;
@@ -595,7 +595,7 @@ public class PuzzleUIController : MonoBehaviour
 				}
 				
 				//上以外は対応マスが空かどうかを確認
-				int distance = Logic.GetMoveMap(i + cellOffsetX, 6 + cellOffsetY);
+				int distance = Logic.GetMoveMap(i + cellOffsetX, PuzzleCell.STAGE_DISP_Y + cellOffsetY);
 				if (distance > 0)	//0は特に処理しない（配置済みを配置しない）
 				{
 					for (int k = 0; k < distance; ++k)
@@ -908,7 +908,7 @@ public class PuzzleUIController : MonoBehaviour
 		isCellSliding = true;
 		slideMovingTime = 0.0f;
 		
-		int size = cellSlideVertical ? 6 : 6;
+		int size = cellSlideVertical ? PuzzleCell.STAGE_DISP_Y : PuzzleCell.STAGE_DISP_X;
 		int px  = touchId % 6;
 		int py  = touchId / 6;
 		// For vertical slides oy is the column index. For horizontal slides it is the first index
