@@ -84,7 +84,7 @@ public class Album_ScrollController : MonoBehaviour {
 					// Only one "new" marker is tracked; if several ids matched, only the last
 					// one's reference would be kept for removal.
 					if (MessageManager.HasNewVip() && MessageManager.GetNewVipID() == iId) {
-						newIconRef = (GameObject)Instantiate(NewIconPrefab) as GameObject;
+						newIconRef = (GameObject)Instantiate(NewIconPrefab);
 						newIconRef.transform.parent = iBG.transform;
 						newIconRef.transform.localPosition = new Vector3(-20, 50, -50);
 						newVipID = iId;
@@ -99,7 +99,7 @@ public class Album_ScrollController : MonoBehaviour {
 
                         // Locked spectators get a black-tinted icon with a lock icon on top,
                         // placed at z -1 so it draws in front.
-                        GameObject hatenaIcon = (GameObject)Instantiate(hatenaIconPrefab) as GameObject;
+                        GameObject hatenaIcon = (GameObject)Instantiate(hatenaIconPrefab);
                         hatenaIcon.transform.parent = iBG.transform;
 						hatenaIcon.transform.localPosition = new Vector3(0, 0, -1);
                     }
@@ -312,7 +312,7 @@ public class Album_ScrollController : MonoBehaviour {
 			if (vipID >= 0) {
 				// Locked spectators open nothing; only NotSatisfied or later states show the info
 				// popup.
-				if ((int)SpecialAudienceStatus.GetState(vipID) >= (int)SpecialAudienceStatus.State.NotSatisfied ) {
+				if (SpecialAudienceStatus.GetState(vipID) >= SpecialAudienceStatus.State.NotSatisfied ) {
 					// Opening the new spectator clears its marker and the stored new-VIP flag so
 					// it is not shown again.
 					if (newVipID == vipID && newIconRef != null) {

@@ -72,12 +72,12 @@ public class Craft_ScrollController : MonoBehaviour {
             string prefabName = "Fire/FireIcon_Lock";
             // The lock icon and the firework icon are both placed; SetDisplayMode switches which
             // parent group is shown.
-            GameObject hatenaIcon = (GameObject)Instantiate(Resources.Load(prefabName)) as GameObject;
+            GameObject hatenaIcon = (GameObject)Instantiate(Resources.Load(prefabName));
             hatenaIcon.transform.parent = elem.lockIconLocator.transform;
             hatenaIcon.transform.localPosition = Vector3.zero;
 
             prefabName = string.Format("Fire/FireIcon_{0:D2}", i);
-            GameObject iIcon = (GameObject)Instantiate(Resources.Load(prefabName)) as GameObject;
+            GameObject iIcon = (GameObject)Instantiate(Resources.Load(prefabName));
             iIcon.transform.parent = elem.iconLocator.transform;
             iIcon.transform.localPosition = Vector3.zero;
 

@@ -9,10 +9,10 @@ public static class Curve
 	public static Vector3 Bezier(Vector3[] pt, float t) {
 		Vector3 ret = Vector3.zero;
 		
-		int pointCount = pt.Length - 1;
+		int degree = pt.Length - 1;
 		
 		for(int i=0; i<pt.Length; ++i) {
-			ret += pt[i] * combi(pointCount, i) * Mathf.Pow(t, (float)i) * Mathf.Pow(1-t, (float)pointCount - i);
+			ret += pt[i] * combi(degree, i) * Mathf.Pow(t, i) * Mathf.Pow(1-t, degree - i);
 		}
 		
 		return ret;

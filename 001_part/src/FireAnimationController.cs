@@ -84,15 +84,15 @@ public class FireAnimationController : MonoBehaviour {
 	void SetSpriteAnimation()
 	{
 		//スプライトアニメーション位置の算出
-		Vector2 offsets = new Vector2(1.0f / (float)colCount, 1.0f / (float)rowCount);
+		Vector2 cellSize = new Vector2(1.0f / colCount, 1.0f / rowCount);
 		int idxCol = index % colCount;
 		int idxRow = index / colCount;
 		// Rows count from the top of the texture, so V is flipped; cell 9 on an 8x4 sheet is
 		// column 1, row 1, offset (0.125, 0.5).
-		offset = new Vector2(idxCol * offsets.x, 1.0f - offsets.y - idxRow * offsets.y);
+		offset = new Vector2(idxCol * cellSize.x, 1.0f - cellSize.y - idxRow * cellSize.y);
 
 		renderer.material.SetTextureOffset("_MainTex", offset);
-		renderer.material.SetTextureScale("_MainTex", offsets);
+		renderer.material.SetTextureScale("_MainTex", cellSize);
 	}
 
 	void SetColorAnimation()

@@ -175,9 +175,9 @@ public class FireLauncher : MonoBehaviour
 				int no = isRandom ? Random.Range(0, 3) : 0;
 				// Failed volleys use a random one of the first four normal shells; normalBalls
 				// needs at least four.
-				int index1 = (int) Random.Range(0, 4);
+				int ballIndex = Random.Range(0, 4);
 
-				GameObject fire = (GameObject)GameObject.Instantiate(normalBalls[index1], spawnPoints[no].position, spawnPoints[no].rotation);
+				GameObject fire = (GameObject)GameObject.Instantiate(normalBalls[ballIndex], spawnPoints[no].position, spawnPoints[no].rotation);
 				fire.transform.parent = spawnPoints[no];
 				fire.rigidbody.velocity = spawnPoints[no].TransformDirection(Random.Range(-randomX, randomX), speedInit + Random.Range(-speedRandomY, speedRandomY), Random.Range(-randomZ, randomZ));
 				FireBall ball = fire.GetComponent<FireBall>();
@@ -201,7 +201,7 @@ public class FireLauncher : MonoBehaviour
 		// Launched straight up with 25 less than the normal speed and no random spread.
 		fire.rigidbody.velocity = spawnPoints[0].TransformDirection(0, speedInit - 25.0f, 0);
 		
-		FireBall ball = (FireBall)fire.GetComponent<FireBall>();
+		FireBall ball = fire.GetComponent<FireBall>();
 		if (GameManager.IsStage() == false) {
 			ball.isDemoMode = true;
 		}

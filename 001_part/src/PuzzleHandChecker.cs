@@ -120,8 +120,8 @@ public class PuzzleHandChecker : EL_Singleton<PuzzleHandChecker> {
 				continue;
 			}
 			int[]	testHand = new int[compareLength];
-			System.Array.Copy((System.Array)Parameters.Fireworks.GetFire(i).Hand, 
-			                  (System.Array)testHand, compareLength );
+			System.Array.Copy(Parameters.Fireworks.GetFire(i).Hand, 
+			                  testHand, compareLength );
 			int hand = CheckHand ( testHand );
 		}
 	}

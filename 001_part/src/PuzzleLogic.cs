@@ -662,14 +662,14 @@ public class PuzzleLogic : MonoBehaviour {
 				if ( safeDivider == 0 ) {
 					safeDivider = 1;
 				}
-				float f = ( (float)audiencePoint / (float)safeDivider );
+				float satisfactionRate = (float)audiencePoint / safeDivider;
 				
 				// State 0 is below half the target, 1 is half up to the target, 2 is at or above
 				// it.
-				if ( f < 0.5f ) {
+				if ( satisfactionRate < 0.5f ) {
 					//明らかに、この時点で不適合状態
 					audienceSatisfiedState = 0;
-				} else if ( f < 1.00f ) {
+				} else if ( satisfactionRate < 1.00f ) {
 					audienceSatisfiedState = 1;
 				} else {
 					audienceSatisfiedState = 2;

@@ -126,7 +126,7 @@ public class PuzzleUIController : MonoBehaviour
 		// When the device aspect is narrower than the base resolution, the board is scaled down by
 		// the ratio. Wider screens keep scale 1.
 		float screenaspect = GUIManager.GetInstance().BasedResolution.x / GUIManager.GetInstance().BasedResolution.y;
-		float targetaspect = (float)Screen.width / (float)Screen.height;
+		float targetaspect = (float)Screen.width / Screen.height;
 		float fov = targetaspect / screenaspect;
 		
 		if (fov < 1.0f) {

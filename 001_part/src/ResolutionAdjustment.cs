@@ -19,7 +19,7 @@ public class ResolutionAdjustment : MonoBehaviour {
 	{
 		float basedRatio = GUIManager.GetInstance().BasedResolution.x / GUIManager.GetInstance().BasedResolution.y;
 		
-		float ratio = ((float)Screen.width) / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 		float rateX = ratio / basedRatio;
 
 		if( rateX < 1.0f ) {

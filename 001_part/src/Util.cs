@@ -22,7 +22,7 @@ public static class Util
 	/// </summary>
 	public static float fixRate(){
 		if(Screen.width > 480)return 1.0f;
-		return ((float)Screen.width/(float)480);
+		return (float)Screen.width / 480;
 	}
 	
 	/// <summary>
