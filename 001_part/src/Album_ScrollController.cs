@@ -72,7 +72,6 @@ public class Album_ScrollController : MonoBehaviour {
 					iFrame.transform.parent = elem.IconLocator[j].transform;
 					iFrame.transform.localPosition = new Vector3(0, 0, 0);
 
-					bool bSatisfied = (SpecialAudienceStatus.GetState(iId) >= SpecialAudienceStatus.State.NotSatisfied);
 					// The resource path holds the state as a number plus a two-digit id, e.g.
 					// state 1, id 5 gives "Audience/1/Icon_05", so each state needs its own icon
 					// set.
@@ -169,7 +168,6 @@ public class Album_ScrollController : MonoBehaviour {
         Vector3 eventPos;
         TouchPhase eventType = TouchPhase.Stationary;
         // Touch takes priority; the mouse path below is used only when there are no touches.
-        int eventTouchCount = Input.touchCount;
         if (Input.touchCount > 0) {
             eventPos = Input.GetTouch(0).position;
             eventType = Input.GetTouch(0).phase;
@@ -181,7 +179,6 @@ public class Album_ScrollController : MonoBehaviour {
             }
             if (Input.GetMouseButtonUp(0)) {
                 eventType = TouchPhase.Ended;
-                eventTouchCount = 0;
                 isTouched = false;
             }
             // A held mouse button counts as Moved whenever the cursor differs from the last drag
@@ -307,8 +304,7 @@ public class Album_ScrollController : MonoBehaviour {
 
         string btnName = iButton.Name.Replace("ELEM_", string.Empty);
 		int vipID;
-        bool bSuccessToConvert = int.TryParse(btnName, out vipID);
-        if (bSuccessToConvert) {
+        if (int.TryParse(btnName, out vipID)) {
 			if (vipID >= 0) {
 				// Locked spectators open nothing; only NotSatisfied or later states show the info
 				// popup.

@@ -45,7 +45,6 @@ public class Craft_ScrollController : MonoBehaviour {
         for (int i = 0; i < numElems; i++) {
             Fire fObj = Parameters.Fireworks.GetFire(i);
             string fName = GameString.GetString(fObj.LocalizeKey);
-            int[] fHand = fObj.Hand;
             int fHandLen = fObj.HandLength;
 
             GameObject eSet = (GameObject)Instantiate(ScrollElementPrefab);
@@ -158,7 +157,6 @@ public class Craft_ScrollController : MonoBehaviour {
     private void CheckTouch() {
         Vector3 eventPos;
         TouchPhase eventType = TouchPhase.Stationary;
-        int eventTouchCount = Input.touchCount;
         if (Input.touchCount > 0) {
             eventPos = Input.GetTouch(0).position;
             eventType = Input.GetTouch(0).phase;
@@ -170,7 +168,6 @@ public class Craft_ScrollController : MonoBehaviour {
             }
             if (Input.GetMouseButtonUp(0)) {
                 eventType = TouchPhase.Ended;
-                eventTouchCount = 0;
                 isTouched = false;
             }
             if (isTouched && prevInputPosition != Input.mousePosition) {

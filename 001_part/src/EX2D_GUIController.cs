@@ -68,7 +68,6 @@ public class EX2D_GUIController : MonoBehaviour {
 
 		Vector3 inputPosition;
 		TouchPhase touchPhase = TouchPhase.Stationary;
-		int touchCount = Input.touchCount;
 
 		if( Input.touchCount > 0 )
 		{
@@ -86,7 +85,6 @@ public class EX2D_GUIController : MonoBehaviour {
 			if( Input.GetMouseButtonUp( 0 ) )
 			{
 				touchPhase = TouchPhase.Ended;
-				touchCount = 0;
 			}
 			// Pointer movement outside a release is reported as Moved.
 			else if( mPrevInputPosition != Input.mousePosition )

@@ -64,8 +64,7 @@ public class ExMenu_Craft : EX2D_GUIController
 	{
 		if (TutorialManager.IsTutorial() == true)
 		{
-			TutorialManager.Phase phase = TutorialManager.GetCurrentPhase();
-			switch (phase)
+			switch (TutorialManager.GetCurrentPhase())
 			{
 				case TutorialManager.Phase.Craft_Tap_Create:
 					TutorialManager.Show(TutorialManager.Phase.Craft_Tap_Create);

@@ -108,8 +108,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 	{
 		if( TutorialManager.IsTutorial() )
 		{
-			var currPhase = TutorialManager.GetCurrentPhase();
-			switch( currPhase )
+			switch( TutorialManager.GetCurrentPhase() )
 			{
 			case TutorialManager.Phase.Map_Tap_Map:
 				TutorialManager.Show( TutorialManager.Phase.Map_Tap_Map );

@@ -36,8 +36,7 @@ bool isTriggered;
 	{
 		// Uses its own random delay; waitTime is not read here.
 		yield return new WaitForSeconds(Random.Range(timeMin,timeMax));
-		Transform copyExplosion;
-		copyExplosion = (Transform)Instantiate(explosions[Random.Range(0,explosions.Length)], transform.position, transform.rotation);
+		Instantiate(explosions[Random.Range(0,explosions.Length)], transform.position, transform.rotation);
 
 		if (glow)
 		{

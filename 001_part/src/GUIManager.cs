@@ -82,7 +82,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 	{
 		GUIManager mInstance = GetInstance();
 
-		if ( !mInstance.mMenuDict.ContainsKey( name ) == true )
+		if ( !mInstance.mMenuDict.ContainsKey( name ) )
 		{
 			Debug.Log( "[OPEN] Menu " + name + " is not found in list" );
 			return;
@@ -104,7 +104,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 	{
 		GUIManager mInstance = GetInstance();
 
-        if ( !mInstance.mMenuDict.ContainsKey( name ) == true )
+        if ( !mInstance.mMenuDict.ContainsKey( name ) )
 		{
 			Debug.Log( "[CLOSE] Menu " + name + " is not found in list" );
 			return;
@@ -130,7 +130,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 	{
 		GUIManager mInstance = GetInstance();
 		
-		if ( !mInstance.mPopupDict.ContainsKey( popupName ) == true )
+		if ( !mInstance.mPopupDict.ContainsKey( popupName ) )
 		{
 			return;
 		}
@@ -145,7 +145,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 	{
 		GUIManager mInstance = GetInstance();
 		
-		if ( !mInstance.mPopupDict.ContainsKey( popupName ) == true )
+		if ( !mInstance.mPopupDict.ContainsKey( popupName ) )
 		{
 			return;
 		}
@@ -157,7 +157,7 @@ public class GUIManager : EL_Singleton< GUIManager > {
 	{
 		GUIManager mInstance = GetInstance();
 
-        if ( !mInstance.mPopupDict.ContainsKey( popupName ) == true )
+        if ( !mInstance.mPopupDict.ContainsKey( popupName ) )
 		{
 			return;
 		}

@@ -24,13 +24,12 @@ public class Help_ScrollController : MonoBehaviour {
 	/// </summary>
 	public void LoadElements () {
 		for ( int i = 0; i < HELP_PREFAB_COUNT; ++i ) {
-			GameObject prefab = Instantiate( Resources.Load( "Prefab/Help/Help" + i ) ) as GameObject;
-			prefab.transform.parent = Clip.gameObject.transform;
+			GameObject page = Instantiate( Resources.Load( "Prefab/Help/Help" + i ) ) as GameObject;
+			page.transform.parent = Clip.gameObject.transform;
 			
-			Vector3 localPos = new Vector3( 0, -400 * i, 0 );
-			prefab.transform.localPosition = localPos;
+			page.transform.localPosition = new Vector3( 0, -400 * i, 0 );
 
-			scrollElements.Add( prefab.GetComponent< Help_ScrollElement >() );
+			scrollElements.Add( page.GetComponent< Help_ScrollElement >() );
 		}
 		
 		Clip.UpdateClipList();
@@ -73,7 +72,6 @@ public class Help_ScrollController : MonoBehaviour {
 	{
 		Vector3 touchPos;
 		TouchPhase phase = TouchPhase.Stationary;
-		int touchCount = Input.touchCount;
 		if( Input.touchCount > 0 ) {
 			touchPos = Input.GetTouch( 0 ).position;		
 			phase = Input.GetTouch( 0 ).phase;
@@ -86,7 +84,6 @@ public class Help_ScrollController : MonoBehaviour {
 			}
 			if( Input.GetMouseButtonUp( 0 ) ) {
 				phase = TouchPhase.Ended;
-				touchCount = 0;
 				isTouched = false;
 			}
 			if( isTouched ) {

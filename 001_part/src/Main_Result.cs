@@ -688,8 +688,7 @@ public class Main_Result : EX2D_GUIController
         // through TIPS_TXT07.
         int tipsNumber	= UnityEngine.Random.Range(0, 8);
         string key		= String.Format("TIPS_TXT{0:D2}", tipsNumber );
-        string tipsStr	= GameString.GetString( key );
-        TipsText.text	= tipsStr;
+        TipsText.text	= GameString.GetString( key );
 
         TipsBoard.SetActiveRecursively(true);
 

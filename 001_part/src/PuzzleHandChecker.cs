@@ -76,12 +76,11 @@ public class PuzzleHandChecker : EL_Singleton<PuzzleHandChecker> {
 			int fireCompareLen = verifyLength[i];
 			//一番強い手で比較する.
 			int	fireSmallest = verifyTable[i,0];
-			int inputLen 	= len;
-			int invalid		= sortedInput[0];
+			int inputSmallest	= sortedInput[0];
 			// Only the smallest value in the input is compared with the fire's first hand entry,
 			// plus a minimum length. Example: input {3,1,2} sorts to {1,2,3} and matches any fire
 			// whose Hand[0] is 1 and HandLength is at most 3. An empty input throws here.
-			if ( invalid == fireSmallest && inputLen >= fireCompareLen ) {
+			if ( inputSmallest == fireSmallest && len >= fireCompareLen ) {
 				matched =  true;
 			} else {
 				matched = false;
@@ -122,7 +121,7 @@ public class PuzzleHandChecker : EL_Singleton<PuzzleHandChecker> {
 			int[]	testHand = new int[compareLength];
 			System.Array.Copy(Parameters.Fireworks.GetFire(i).Hand, 
 			                  testHand, compareLength );
-			int hand = CheckHand ( testHand );
+			CheckHand ( testHand );
 		}
 	}
 }

@@ -411,9 +411,8 @@ public class PuzzleLogic : MonoBehaviour {
 			}
 		}
 		do {
-			int len = selectList.Count;
 			// The int overload excludes the upper bound, so any candidate can be chosen.
-			int selectIndex = Random.Range( 0, len );
+			int selectIndex = Random.Range( 0, selectList.Count );
 			Vector2 refPos	= selectList[selectIndex];
 			int x			= (int)refPos.x;
 			int y			= (int)refPos.y;

@@ -157,9 +157,7 @@ public class TutorialManager : EL_Singleton<TutorialManager>
 	/// </summary>
 	public static void SetNextPhase(Phase current)
 	{
-		int c = (int)current;
-		int phaseInt = (int)CurrentPhase;
-		if (c < phaseInt) {
+		if (current < CurrentPhase) {
 			return;	
 		} else {
 			CurrentPhase = current + 1;
@@ -210,25 +208,20 @@ public class TutorialManager : EL_Singleton<TutorialManager>
 	public void OnTutorialButtonPressed(EX2D_Button iButton)
 	{
 		//BTNの名前
-		int tmp = -1;
-		
 		// Buttons are told apart by GameObject name; the number in each name matches the phase
 		// slot it closes.
 		switch(iButton.name){
 		
 		case "MessageBoard_09":
-			tmp = 9;
-			CloseMessage(tmp);
+			CloseMessage(9);
 			break;
 	
 		case "MessageBoard_15":
-			tmp = 15;
-			CloseMessage(tmp);
+			CloseMessage(15);
 			break;
 			
 		case "MessageBoard_21":
-			tmp = 21;
-			CloseMessage(tmp);
+			CloseMessage(21);
 			SoundPool.PlaySE("SE_HAPPY");
 			// The preview step gives 10 coins and then moves on to the coin phase.
 			KumaStatus.AddCoin(10);
@@ -237,8 +230,7 @@ public class TutorialManager : EL_Singleton<TutorialManager>
 			break;
 			
 		case "MessageBoard_22":
-			tmp = 22;
-			CloseMessage(tmp);
+			CloseMessage(22);
 			Hide();
 			FinishTutorial();
 			break;

@@ -12,8 +12,7 @@ public class TutorialMessageLinker : MonoBehaviour {
 	/// The text is null if LocalizeKey is not in the string table.
 	/// </summary>
 	void Start () {
-		string text = GameString.GetString( LocalizeKey );
-		Text.text = text;
+		Text.text = GameString.GetString( LocalizeKey );
 	}
 	
 	/// <summary>
