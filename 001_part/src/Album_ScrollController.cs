@@ -26,10 +26,10 @@ public class Album_ScrollController : MonoBehaviour {
 
 	private bool isTouched;
 	private Vector3 prevInputPosition;
-	private Vector3 scrollVelociry;
+	private Vector3 flickStartPos;
 	private float inertialY;
 	private bool isInertialScroll;
-	private float inertialThreshold;
+	private float dragTime;
 
 	public void LoadElements() {
 		// Spectator count; the loop steps by three, so 21 gives 7 rows with ids 0 to 20 and stage
@@ -203,7 +203,7 @@ public class Album_ScrollController : MonoBehaviour {
 
                     // The press position is kept here and later compared with the last drag
                     // position to get the flick distance.
-                    scrollVelociry = eventPos;
+                    flickStartPos = eventPos;
                 }
             }
 
@@ -212,12 +212,12 @@ public class Album_ScrollController : MonoBehaviour {
 			prevInputPosition = eventPos;
 
             isInertialScroll = false;
-            inertialThreshold = 0;
+            dragTime = 0;
         }
         else if (eventType == TouchPhase.Moved) {
             // Time the finger has been moving; only drags shorter than 0.15 s turn into an
             // inertial flick on release.
-            inertialThreshold += Time.deltaTime;
+            dragTime += Time.deltaTime;
             ray = UICamera.ScreenPointToRay(eventPos);
             if (Physics.Raycast(ray, out hit, 1000, ScrollLayer.value)) {
                 EX2D_Button button = hit.collider.gameObject.GetComponent<EX2D_Button>();
@@ -262,8 +262,8 @@ public class Album_ScrollController : MonoBehaviour {
 				
 			// Flick vector is press position minus last drag position; over 10 pixels in a quick
 			// drag sets the starting inertial speed.
-			Vector3 diffScroll = scrollVelociry-prevInputPosition;
-			if (diffScroll.magnitude>10 && inertialThreshold < 0.15f) {
+			Vector3 diffScroll = flickStartPos-prevInputPosition;
+			if (diffScroll.magnitude>10 && dragTime < 0.15f) {
 				isInertialScroll = true;
 				inertialY = diffScroll.y;
 			}

@@ -19,9 +19,9 @@ public class ComboController : EL_Singleton<ComboController> {
     void Update() {
     }
 
-    public void SetCombo(int param) {
-        comboNum = param;
-        if (param == 0) {
+    public void SetCombo(int count) {
+        comboNum = count;
+        if (count == 0) {
             ComboValue.gameObject.SetActiveRecursively(false);
         }
         else {

@@ -26,10 +26,10 @@ public class Craft_ScrollController : MonoBehaviour {
     
     private bool isTouched;
     private Vector3 prevInputPosition;
-    private Vector3 scrollVelociry;
+    private Vector3 flickStartPos;
     private float inertialY;
     private bool isInertialScroll;
-    private float inertialThreshold;
+    private float dragTime;
 
     private int createId = -1;
     private int createPt = -1;
@@ -187,14 +187,14 @@ public class Craft_ScrollController : MonoBehaviour {
                     isScrollStarted = false;
                     scrollStartPos = eventPos;
 
-                    scrollVelociry = eventPos;                    
+                    flickStartPos = eventPos;                    
                 }
             }
 
             isInertialScroll = false;
-            inertialThreshold = 0;
+            dragTime = 0;
         } else if (eventType == TouchPhase.Moved) {
-            inertialThreshold += Time.deltaTime;
+            dragTime += Time.deltaTime;
 
             ray = UICamera.ScreenPointToRay(eventPos);
             if (Physics.Raycast(ray, out hit, 1000, ScrollLayer.value)) {
@@ -225,9 +225,9 @@ public class Craft_ScrollController : MonoBehaviour {
                 }
             }
         } else if (eventType == TouchPhase.Ended) {
-            Vector3 diffScroll = scrollVelociry - prevInputPosition;
+            Vector3 diffScroll = flickStartPos - prevInputPosition;
             // Inertia needs a drag within 0.2 s covering over 10 pixels from the press point.
-            if (isScrollStarted && diffScroll.magnitude > 10 && inertialThreshold<0.2f) {
+            if (isScrollStarted && diffScroll.magnitude > 10 && dragTime<0.2f) {
                 isInertialScroll = true;
                 inertialY = diffScroll.y;
             }

@@ -118,9 +118,9 @@ public class EX2D_GUIController : MonoBehaviour {
 				// Only the nearest collider on the GUI layer within 1000 units is tested.
 				if( Physics.Raycast( ray, out hit, 1000.0f, GUILayerMask.value ) )
 				{
-					EX2D_Button b = hit.collider.gameObject.GetComponent<EX2D_Button>();
-					if( b != null )
-						b.InvokeCallBack();
+					EX2D_Button button = hit.collider.gameObject.GetComponent<EX2D_Button>();
+					if( button != null )
+						button.InvokeCallBack();
 				}	
 			}
 		}

@@ -69,43 +69,42 @@ public class ExMenu_Help : EX2D_GUIController
 	}
 
 	/// <summary>
-	/// Despite the names, scrollElements[0] is the current page in the centre slot, [1] the next
-	/// page on the right and [2] the previous page on the left. For id 0 that gives pages 0, 1 and
-	/// 6.
+	/// scrollElements[0] is the current page in the centre slot, [1] the next page on the right and
+	/// [2] the previous page on the left. For id 0 that gives pages 0, 1 and 6.
 	/// </summary>
 	private void LoadContents()
 	{
-		int leftID = currentContentID;
-		int centerID = (leftID + 1) % HELP_MAX;
-		int rightID = leftID - 1;
-		if (rightID < 0)
+		int currentID = currentContentID;
+		int nextID = (currentID + 1) % HELP_MAX;
+		int prevID = currentID - 1;
+		if (prevID < 0)
 		{
-			rightID = HELP_MAX + rightID;
+			prevID = HELP_MAX + prevID;
 		}
 
 		GameObject l_contents;
 
 		// Prefab and text keys are built from the page number, such as Help3 and GUI_HELP_DESC3.
-		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + leftID)) as GameObject;
+		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + currentID)) as GameObject;
 		l_contents.transform.parent = ContentLocator[1].gameObject.transform;
 		l_contents.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		scrollElements.Add(l_contents);
 		Help_ScrollElement l_instance = l_contents.GetComponent<Help_ScrollElement>();
-		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+leftID);
+		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+currentID);
 
-		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + centerID)) as GameObject;
+		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + nextID)) as GameObject;
 		l_contents.transform.parent = ContentLocator[2].gameObject.transform;
 		l_contents.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		scrollElements.Add(l_contents);
 		l_instance = l_contents.GetComponent<Help_ScrollElement>();
-		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+centerID);
+		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+nextID);
 
-		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + rightID)) as GameObject;
+		l_contents = Instantiate(Resources.Load("Prefab/Help/Help" + prevID)) as GameObject;
 		l_contents.transform.parent = ContentLocator[0].gameObject.transform;
 		l_contents.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		scrollElements.Add(l_contents);
 		l_instance = l_contents.GetComponent<Help_ScrollElement>();
-		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+rightID);
+		l_instance.ContentText.text = GameString.GetString("GUI_HELP_DESC"+prevID);
 	}
 
 	/// <summary>

@@ -139,7 +139,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 	{
 		int currentMapID = MapStatus.GetCurrentMap();
 		// Stage IDs wrap on a ring of 7. With current map 6 the next is (6 + 1) % 7 = 0.
-		int slideIconIndex = ( currentMapID + 1 ) % GameData.MAP_NUM;
+		int nextIconIndex = ( currentMapID + 1 ) % GameData.MAP_NUM;
 		int lastIconIndex = currentMapID - 1;
 		// Going backwards can go negative, so add 7 instead of using %. With current map 0 the
 		// previous is 7 + (-1) = 6.
@@ -149,7 +149,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		}
 		
 		// Minorな位置にもうひとつ表示する
-		int lastslideIndex = ( currentMapID + 2 ) % GameData.MAP_NUM;
+		int farNextIconIndex = ( currentMapID + 2 ) % GameData.MAP_NUM;
 		// With current map 1 this is -1, which wraps to 6. With map 0 it is -2, which wraps to 5.
 		int farLastIconIndex = currentMapID - 2;
 		if( farLastIconIndex < 0 )
@@ -159,9 +159,9 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		
 		Stage currStage = Parameters.Stages.GetStage( currentMapID );
 		Stage lastStage = Parameters.Stages.GetStage( lastIconIndex );
-		Stage nextStage = Parameters.Stages.GetStage( slideIconIndex );
+		Stage nextStage = Parameters.Stages.GetStage( nextIconIndex );
 		Stage farLastStage = Parameters.Stages.GetStage( farLastIconIndex );
-		Stage lastSlideStage = Parameters.Stages.GetStage( lastslideIndex );
+		Stage farNextStage = Parameters.Stages.GetStage( farNextIconIndex );
 		
 		// タイトル
 		MapName.text = MapStatus.IsUnlocked( currentMapID ) ? GameString.GetString( currStage.LocalizeKey ) : "???????";
@@ -182,7 +182,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		iconAddLeft.transform.parent = AnotherMapIconLocator[2].transform;
 		iconAddLeft.transform.localPosition = Vector3.zero;
 		
-		GameObject iconAddRight = Instantiate( Resources.Load( lastSlideStage.IconPrefabPath ) ) as GameObject;
+		GameObject iconAddRight = Instantiate( Resources.Load( farNextStage.IconPrefabPath ) ) as GameObject;
 		iconAddRight.transform.parent = AnotherMapIconLocator[3].transform;
 		iconAddRight.transform.localPosition = Vector3.zero;
 
@@ -209,7 +209,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 			instance.transform.localPosition = new Vector3( 0.0f, 0.0f, -1.0f );
 			instance.transform.localScale = new Vector3( 2.0f, 2.0f, 1.0f );
 		}
-		if( ! MapStatus.IsUnlocked( slideIconIndex ) )
+		if( ! MapStatus.IsUnlocked( nextIconIndex ) )
 		{
 			exSprite bg = iconNext.GetComponent< exSprite >();
 			bg.color = Color.black;
@@ -227,7 +227,7 @@ public class ExMenu_MapSelect : EX2D_GUIController
 			instance.transform.localPosition = new Vector3( 0.0f, 0.0f, -1.0f );
 			instance.transform.localScale = new Vector3( 2.0f, 2.0f, 1.0f );
 		}
-		if( ! MapStatus.IsUnlocked( lastslideIndex ) )
+		if( ! MapStatus.IsUnlocked( farNextIconIndex ) )
 		{
 			exSprite bg = iconAddRight.GetComponent< exSprite >();
 			bg.color = Color.black;
@@ -657,8 +657,8 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		int id = currentVipID[ buttonIndex ];
 		if( SpecialAudienceStatus.GetState( id ) >= SpecialAudienceStatus.State.NotSatisfied )
 		{
-			var param = new Popup_AudienceInfo.AudienceInfoPayload( Parameters.Audiences.GetAudience( id ) );
-			GUIManager.OpenPopup( "Popup_AudienceInfo", false, param);
+			var payload = new Popup_AudienceInfo.AudienceInfoPayload( Parameters.Audiences.GetAudience( id ) );
+			GUIManager.OpenPopup( "Popup_AudienceInfo", false, payload);
 		}
 	}
 	
@@ -689,10 +689,10 @@ public class ExMenu_MapSelect : EX2D_GUIController
 		RaycastHit hit;
 		if( Physics.Raycast (ray, out hit, 1000.0f, GUILayerMask.value ) )
 		{
-			GameObject trshit = hit.collider.gameObject;
-			if( trshit != null )
+			GameObject hitObject = hit.collider.gameObject;
+			if( hitObject != null )
 			{
-				if( trshit.name == "SwipeDetector" || trshit.name == "ButtonStart" )
+				if( hitObject.name == "SwipeDetector" || hitObject.name == "ButtonStart" )
 				{
 					isSwipeDetectorBegan = true;
 					if( Input.touchCount > 0 )

@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class FW_DestroyTime : MonoBehaviour {
 public float time;
-float start;
+float elapsed;
 	// Use this for initialization
 	void Start () {
-		start =0;
+		elapsed =0;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-		start += Time.deltaTime;
-		if (start > time)
+		elapsed += Time.deltaTime;
+		if (elapsed > time)
 		{
 			Destroy(gameObject);
 		}

@@ -75,8 +75,8 @@ bool isCracked;
 
 	void Crackling()
 	{
-		Transform one = Instantiate(cracklingEffect, transform.position, transform.rotation) as Transform;
-		one.renderer.material.color = renderer.material.color;
+		Transform crackle = Instantiate(cracklingEffect, transform.position, transform.rotation) as Transform;
+		crackle.renderer.material.color = renderer.material.color;
 		isCracked =true;
 	}
 	

@@ -29,14 +29,14 @@ float nextfire;
 		if (stop)
 			return;
 
-		GameObject rocket1 = (GameObject)GameObject.Instantiate(rocket, transform.position, transform.rotation);
-		rocket1.transform.parent = transform;		
+		GameObject newRocket = (GameObject)GameObject.Instantiate(rocket, transform.position, transform.rotation);
+		newRocket.transform.parent = transform;		
 		float randomX = Random.Range(-randomxz, randomxz);
 		float randomZ = Random.Range(-randomxz, randomxz);
 		// Upward speed plus random spread, X and Z jitter given in launcher space.
-		rocket1.rigidbody.velocity = transform.TransformDirection(randomX, speed + Random.Range(-speedRandom, speedRandom), randomZ);
+		newRocket.rigidbody.velocity = transform.TransformDirection(randomX, speed + Random.Range(-speedRandom, speedRandom), randomZ);
 
-		FW_Rocket manager = rocket1.GetComponent<FW_Rocket>();
-		manager.SetColorIndex(index);
+		FW_Rocket rocketScript = newRocket.GetComponent<FW_Rocket>();
+		rocketScript.SetColorIndex(index);
 	}
 }

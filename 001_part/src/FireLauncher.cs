@@ -28,7 +28,7 @@ public class FireLauncher : MonoBehaviour
 	public bool isOpeningMode;
 	public bool isEndingMode;
 	
-	private float debugLaunchInterval;
+	private float launchTimer;
 	private int debugIndex;
 	
 	// Use this for initialization
@@ -48,10 +48,10 @@ public class FireLauncher : MonoBehaviour
 	{
 		if (isDebugMode == true)
 		{
-			debugLaunchInterval += Time.deltaTime;
-			if (debugLaunchInterval > 1)
+			launchTimer += Time.deltaTime;
+			if (launchTimer > 1)
 			{
-				debugLaunchInterval = 0;
+				launchTimer = 0;
 				Launch(debugIndex);
 				// Debug mode cycles through all 36 fires, one per second.
 				debugIndex = (debugIndex + 1) % GameData.FIREWORKS_SPECIAL_NUM;
@@ -59,20 +59,20 @@ public class FireLauncher : MonoBehaviour
 		}
 		else if (isOpeningMode == true)
 		{
-			debugLaunchInterval += Time.deltaTime;
-			if (debugLaunchInterval > statusModeInterval)
+			launchTimer += Time.deltaTime;
+			if (launchTimer > statusModeInterval)
 			{
-				debugLaunchInterval = 0;
+				launchTimer = 0;
 				// Opening show: three random normal shells every statusModeInterval seconds.
 				Launch(FireLauncher.Category.Normal, Random.Range(0, 4), 3, true);
 			}
 		}
 		else if (isEndingMode == true)
 		{
-			debugLaunchInterval += Time.deltaTime;
-			if (debugLaunchInterval > endingModeInterval)
+			launchTimer += Time.deltaTime;
+			if (launchTimer > endingModeInterval)
 			{
-				debugLaunchInterval = 0;
+				launchTimer = 0;
 				// Ending show: six to eight shells per volley, since the upper bound is excluded.
 				Launch(FireLauncher.Category.Normal, Random.Range(0, 4), Random.Range(6, 9), true);
 			}

@@ -45,9 +45,9 @@ public class FireworksNameAnim : MonoBehaviour {
 		}
 	}
 
-	private void UpdateHandler(float param)
+	private void UpdateHandler(float angle)
 	{
-		transform.localRotation = Quaternion.Euler(0, 0, param);
+		transform.localRotation = Quaternion.Euler(0, 0, angle);
 	}
 	
 	/// <summary>

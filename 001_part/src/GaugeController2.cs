@@ -40,9 +40,9 @@ public class GaugeController2 : EL_Singleton<GaugeController2> {
 	/// <summary>
 	/// Does not clamp the current value or redraw; the new maximum applies from the next update.
 	/// </summary>
-	public void SetMaxValue( float param )
+	public void SetMaxValue( float maxValue )
 	{
-		MaxValue = param;
+		MaxValue = maxValue;
 	}
 
 	private void Start()

@@ -83,21 +83,20 @@ public class KumaStatus : EL_Singleton<KumaStatus> {
         
 		int unlockFireWorkCount = FireworksStatus.GetUnlockedCount() + SpecialAudienceStatus.GetUnlockedCount();
 		
-		// This local shadows the static honor field, so the result is only returned, not stored.
-		int honor = 0;
+		int rank = 0;
 		for(int i=0,n=Parameters.Honors.honors.Length;i<n;++i) {
 			if(Parameters.Honors.GetHonor(i).UnlockCondition > unlockFireWorkCount) {
-				honor = i - 1;
-				if(honor < 0) {
-					honor = 0;
+				rank = i - 1;
+				if(rank < 0) {
+					rank = 0;
 				}
 				break;
 			}
 			else {
-				honor = i;
+				rank = i;
 			}
 		}
 
-        return honor;
+        return rank;
     }
 }

@@ -297,7 +297,7 @@ public class Main_Result : EX2D_GUIController
             {
                 int[]  needVipIDList = current.ApeearAudience;
                 bool[] needVipSatisfied = current.NextMapAppear;
-                bool flag = true;
+                bool allSatisfied = true;
                 // The next map unlocks only if every guest flagged in NextMapAppear is Satisfied.
                 // Unflagged entries are ignored, and an empty list unlocks the map straight away.
                 // needVipIDList must be at least as long as needVipSatisfied.
@@ -307,12 +307,12 @@ public class Main_Result : EX2D_GUIController
                     {
                         if ( SpecialAudienceStatus.GetState( needVipIDList[i] ) != SpecialAudienceStatus.State.Satisfied )
                         {
-                            flag = false;
+                            allSatisfied = false;
                         }
                     }
                 }
 
-                if( flag )
+                if( allSatisfied )
                 {
                     MapStatus.SetUnlocked( nextStage, true );
 

@@ -66,9 +66,9 @@ public class PleasureScore : EL_Singleton<PleasureScore>
 		return currentValue;
 	}
 	
-	public void SetMaxValue(float param)
+	public void SetMaxValue(float maxValue)
 	{
-		MaxValue = param;
+		MaxValue = maxValue;
 	}
 	
 	public void AddPleasureScore(float addPoint)

@@ -209,15 +209,15 @@ public class PuzzleLogic : MonoBehaviour {
 			
 			int	x 		= TouchCellX;
 			int y		= TouchCellY;
-			int c 		= Cell.Get( x, y );
+			int block	= Cell.Get( x, y );
 			
 			// Values 1..SP_BLOCK_INDEX are normal blocks; higher values are specials and take the
 			// other branch.
-			if ( 0 < c && c <= SP_BLOCK_INDEX ) {
+			if ( 0 < block && block <= SP_BLOCK_INDEX ) {
 				
-				int chain	= EraseMark(x, y, c);
+				int chain	= EraseMark(x, y, block);
 				currentConnected = chain;
-				CalculateScore( c, chain );
+				CalculateScore( block, chain );
 				
 				if ( chain >= CONNECTED_BLOCK_ERASE ) {
 					
@@ -247,10 +247,10 @@ public class PuzzleLogic : MonoBehaviour {
 					Clear();
 				}
 
-			} else if ( c > SP_BLOCK_INDEX ) {
+			} else if ( block > SP_BLOCK_INDEX ) {
 
-				int chain	= EraseMarkSpecial( x, y, c );
-				int handNum	= CalculateScoreSpecial( c, chain );
+				int chain	= EraseMarkSpecial( x, y, block );
+				int handNum	= CalculateScoreSpecial( block, chain );
 				currentConnected = chain;
 				currentHand		= handNum;
 				//現在の手をポップする
@@ -571,16 +571,15 @@ public class PuzzleLogic : MonoBehaviour {
 
 		int oldScore = GameScore.GetScore ();
 
-		float px;
 		// Base points grow by 5 for each block beyond 3. Example: chain 5 gives 5 + 2*4 = 13;
 		// chain 2 gives -2.
-		px = chain + ( chain - 3 ) * 4;
+		float basePoint = chain + ( chain - 3 ) * 4;
 
-		Pleasure.AddPleasureScore ( px );
+		Pleasure.AddPleasureScore ( basePoint );
 
 		// Each combo step adds 5%. Example: 13 points at combo 4 give 13 * 1.2 = 15.6, stored as
 		// 15.
-		float additionalScore = px * ( 1f + ( tapCombo * 0.05f ) );
+		float additionalScore = basePoint * ( 1f + ( tapCombo * 0.05f ) );
 
 		GameScore.AddScore( (int)( additionalScore ) );
 
@@ -628,9 +627,9 @@ public class PuzzleLogic : MonoBehaviour {
 				}
 			}
 		}
-		int[]	ereasedElement = (arrayList.ToArray( typeof( int ) )) as int[];
+		int[]	erasedBlocks = (arrayList.ToArray( typeof( int ) )) as int[];
 		
-		int	fireHandNum = HandChecher.CheckHand ( ereasedElement );
+		int	fireHandNum = HandChecher.CheckHand ( erasedBlocks );
 
 		float	additionalScoreByFires = 0;
 		Fire	fire = null;
@@ -745,22 +744,22 @@ public class PuzzleLogic : MonoBehaviour {
 
 	//満足したお客のIDを得る
 	public	int		GetAudienceSatisfied() {
-		int audienceSatisfiedFlag = -1;
+		int satisfiedAudienceID = -1;
 
 		if ( !audienceAppeared ) {
-			return audienceSatisfiedFlag;
+			return satisfiedAudienceID;
 		}
 
 		if ( CurrentAudience == null ) {
-			return audienceSatisfiedFlag;
+			return satisfiedAudienceID;
 		}
 
 		// Integer division: the result is 1 or more only when audiencePoint reaches
 		// SatisfactionPoint, and a zero SatisfactionPoint throws.
 		if ( ( audiencePoint / CurrentAudience.SatisfactionPoint ) >= 1.0f ) {
-			audienceSatisfiedFlag = CurrentAudience.ID;
+			satisfiedAudienceID = CurrentAudience.ID;
 		}
-		return audienceSatisfiedFlag;
+		return satisfiedAudienceID;
 	}
 
 	public	void dumpMoveMap( ) {

@@ -125,12 +125,12 @@ public class PuzzleUIController : MonoBehaviour
 
 		// When the device aspect is narrower than the base resolution, the board is scaled down by
 		// the ratio. Wider screens keep scale 1.
-		float screenaspect = GUIManager.GetInstance().BasedResolution.x / GUIManager.GetInstance().BasedResolution.y;
-		float targetaspect = (float)Screen.width / Screen.height;
-		float fov = targetaspect / screenaspect;
+		float baseAspect = GUIManager.GetInstance().BasedResolution.x / GUIManager.GetInstance().BasedResolution.y;
+		float screenAspect = (float)Screen.width / Screen.height;
+		float boardScale = screenAspect / baseAspect;
 		
-		if (fov < 1.0f) {
-			Vector3 scale = new Vector3(fov, fov, 1.0f);
+		if (boardScale < 1.0f) {
+			Vector3 scale = new Vector3(boardScale, boardScale, 1.0f);
 			this.gameObject.transform.localScale = scale;
 		}
 		
@@ -303,9 +303,9 @@ public class PuzzleUIController : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000.0f, 1 << LayerMask.NameToLayer("GUI"))) 
 			{
-				var input = hit.collider.gameObject.GetComponent<PuzzlePiece>();
-				if (input != null) {
-					mBeginTouchID = input.GetID();
+				var piece = hit.collider.gameObject.GetComponent<PuzzlePiece>();
+				if (piece != null) {
+					mBeginTouchID = piece.GetID();
 					
 					mBeginInputPosition = curInputPosition;
 					mPrevInputPosition = curInputPosition;
@@ -319,10 +319,10 @@ public class PuzzleUIController : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000.0f, 1 << LayerMask.NameToLayer("GUI"))) 
 			{
-				var input = hit.collider.gameObject.GetComponent<PuzzlePiece>();
-				if (input != null) {
+				var piece = hit.collider.gameObject.GetComponent<PuzzlePiece>();
+				if (piece != null) {
 					
-					int curID = input.GetID();
+					int curID = piece.GetID();
 
 					// A move counts only when it crosses into a different piece. The start ID then
 					// advances, so a long drag makes one step per cell crossed.
@@ -361,11 +361,11 @@ public class PuzzleUIController : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000.0f, 1 << LayerMask.NameToLayer("GUI"))) 
 			{
-				var input = hit.collider.gameObject.GetComponent<PuzzlePiece>();
-				if (input != null) {
+				var piece = hit.collider.gameObject.GetComponent<PuzzlePiece>();
+				if (piece != null) {
 
 					// タッチ終了位置							
-					int curID = input.GetID();
+					int curID = piece.GetID();
 				
 					if (mBeginTouchID != -1 && mBeginTouchID == curID) 
 					{ 
@@ -1012,13 +1012,13 @@ public class PuzzleUIController : MonoBehaviour
 				bool positive = (cellSlideCount>0);
 				if (slidingPanel[i])
 				{
-					var icons_ = Icons[i].GetComponent<exSpriteAnimation>();
+					var iconAnimation = Icons[i].GetComponent<exSpriteAnimation>();
 					
-					if (icons_ != null && icons_.animations.Count >= 2)
+					if (iconAnimation != null && iconAnimation.animations.Count >= 2)
 					{
-						string clip = icons_.animations[positive ? 1 : 0].name;
+						string clip = iconAnimation.animations[positive ? 1 : 0].name;
 						
-						icons_.Play(clip);
+						iconAnimation.Play(clip);
 					}
 				}
 				// Flags are cleared for every cell on each rebuild so marks do not carry over to
@@ -1164,7 +1164,7 @@ public class PuzzleUIController : MonoBehaviour
 		
 		// This adds the scroll offset to the view index: 6*cellOffsetY plus cellOffsetX for every
 		// row up to and including py. Example with offsets (1,0) and touchId 7 (row 1): 7 + 2 = 9.
-		int nid = (6 * cellOffsetY) + ((py + 1) * cellOffsetX) + touchId;
+		int boardTouchId = (6 * cellOffsetY) + ((py + 1) * cellOffsetX) + touchId;
 
 		// チュートリアル時は指定された位置のみ操作可能
 		if (!CheckTutorialTouchControl(touchId))
@@ -1197,7 +1197,7 @@ public class PuzzleUIController : MonoBehaviour
 			TimeText.text = Mathf.CeilToInt(PlayTimeLeft).ToString();
 		}
 		
-		Logic.SetTouchRequest(nid, px + cellOffsetX, py + cellOffsetY);
+		Logic.SetTouchRequest(boardTouchId, px + cellOffsetX, py + cellOffsetY);
 	}
 
 	private bool CheckTutorialTouchControl(int touchId)
@@ -1482,22 +1482,22 @@ public class PuzzleUIController : MonoBehaviour
 		{
 			if (payload.FireCategory == FireLauncher.Category.Special || payload.FireCategory == FireLauncher.Category.Normal)
 			{
-				int val = 1;
+				int launchCount = 1;
 				if(payload.FireCategory == FireLauncher.Category.Normal)
 				{
 					// Normal fireworks scale with the connected count: 1 shot, 5 from GREAT, 10
 					// from FEVER. A count of 1 launches without the extra flag.
 					if (payload.Count >= PuzzleLogic.CONNECTED_BLOCK_GREAT)
 					{
-						val = 5;
+						launchCount = 5;
 					}
 					if (payload.Count >= PuzzleLogic.CONNECTED_BLOCK_FEVER)
 					{
-						val = 10;
+						launchCount = 10;
 					}
 				}
 				
-				launcher.Launch(payload.FireCategory, payload.TypeID, val, val == 1 ? false : true);
+				launcher.Launch(payload.FireCategory, payload.TypeID, launchCount, launchCount == 1 ? false : true);
 			}
 			else if(payload.FireCategory == FireLauncher.Category.Failed)
 			{

@@ -71,22 +71,22 @@ public class SplitParticleSpreader : MonoBehaviour {
 		
 		if ( Payload.FireCategory == FireLauncher.Category.Normal ) {
 			if ( Payload.Count >= PuzzleLogic.CONNECTED_YAKU_CHANGE ) {
-				GameObject obj = (GameObject)GameObject.Instantiate( CollectEffect, ParentObject.position, Quaternion.identity );
-				obj.transform.parent = ParentObject.transform;
-				obj.transform.localPosition = new Vector3( 0, 0, -10 );
-				obj.transform.localScale = new Vector3( 3.5f, 3.5f, 1 );
+				GameObject effect = (GameObject)GameObject.Instantiate( CollectEffect, ParentObject.position, Quaternion.identity );
+				effect.transform.parent = ParentObject.transform;
+				effect.transform.localPosition = new Vector3( 0, 0, -10 );
+				effect.transform.localScale = new Vector3( 3.5f, 3.5f, 1 );
 			} else {
-				GameObject obj = (GameObject)GameObject.Instantiate( EraseEffect, ParentObject.position, Quaternion.identity );
-				obj.transform.parent = ParentObject.transform;
-				obj.transform.localPosition = new Vector3( 0, 0, -10 );
-				obj.transform.localScale = new Vector3( 2.0f, 2.0f, 1 );
+				GameObject effect = (GameObject)GameObject.Instantiate( EraseEffect, ParentObject.position, Quaternion.identity );
+				effect.transform.parent = ParentObject.transform;
+				effect.transform.localPosition = new Vector3( 0, 0, -10 );
+				effect.transform.localScale = new Vector3( 2.0f, 2.0f, 1 );
 			}
 		}
 		else {
-			GameObject obj = (GameObject)GameObject.Instantiate( EraseEffect, ParentObject.position, Quaternion.identity );
-			obj.transform.parent = ParentObject.transform;
-			obj.transform.localPosition = new Vector3( 0, 0, -10 );
-			obj.transform.localScale = new Vector3( 2.0f, 2.0f, 1 );
+			GameObject effect = (GameObject)GameObject.Instantiate( EraseEffect, ParentObject.position, Quaternion.identity );
+			effect.transform.parent = ParentObject.transform;
+			effect.transform.localPosition = new Vector3( 0, 0, -10 );
+			effect.transform.localScale = new Vector3( 2.0f, 2.0f, 1 );
 		}
 	}
 }

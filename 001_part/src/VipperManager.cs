@@ -178,23 +178,23 @@ public class VipperManager : EL_Singleton<VipperManager>
 		}
 	}
 	
-	public void SetMaxGauge(float param)
+	public void SetMaxGauge(float max)
 	{
-		maxGauge = param;
+		maxGauge = max;
 	}
 	
 	/// <summary>
 	/// Clamps at maxGauge and returns the fill fraction; with max 100 and gauge 90, adding 20 gives
 	/// 1. If maxGauge is 0 the result is NaN or infinity.
 	/// </summary>
-	public float AddGauge(float param)
+	public float AddGauge(float amount)
 	{
-		float temp = gauge;
-		gauge += param;
+		float previousGauge = gauge;
+		gauge += amount;
 		if (gauge > maxGauge) {
 			gauge = maxGauge;
 		}
-		iTween.ValueTo(gameObject, iTween.Hash("from", temp, "to", gauge, "time", 0.5f, "easetype", iTween.EaseType.easeInOutExpo,
+		iTween.ValueTo(gameObject, iTween.Hash("from", previousGauge, "to", gauge, "time", 0.5f, "easetype", iTween.EaseType.easeInOutExpo,
 												"onupdate", "GaugeUpdate", "oncomplete", "CompleteGaugeUpdate"));
 		iTween.PunchScale(Gauge.gameObject,iTween.Hash("x", 1.1f,"time",0.7f));
 		
@@ -202,9 +202,9 @@ public class VipperManager : EL_Singleton<VipperManager>
 		return gauge/maxGauge;
 	}
 	
-	private void GaugeUpdate(float tmp)
+	private void GaugeUpdate(float value)
 	{
-		Gauge.width = MaxWidth * tmp/maxGauge;
+		Gauge.width = MaxWidth * value/maxGauge;
 	}
 	
 	private void CompleteGaugeUpdate()
@@ -223,9 +223,9 @@ public class VipperManager : EL_Singleton<VipperManager>
 		return false;
 	}
 	
-	public void SetBonus(int param)
+	public void SetBonus(int bonus)
 	{
-		Bonus = param;
+		Bonus = bonus;
 	}
 	
 	public int GetBonus()
