@@ -44,8 +44,8 @@ public class Firework_anim : MonoBehaviour {
 				SetColorAnimation();
 		}else{
 			gameObject.active=false;
-			foreach(GameObject objs in DisObj)
-				objs.active=false;
+			foreach(GameObject obj in DisObj)
+				obj.active=false;
 		}
 	}
 	

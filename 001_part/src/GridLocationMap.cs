@@ -90,9 +90,9 @@ public class GridLocationMap : MonoBehaviour {
 		}
 	}
 	
-	public void SetFrameVisible ( bool mode )
+	public void SetFrameVisible ( bool visible )
 	{
-		if ( mode == true ) {
+		if ( visible == true ) {
             mapAnimation.Play("MapScrollIconAnimation");
 		}
 		else {

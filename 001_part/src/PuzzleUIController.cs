@@ -103,14 +103,8 @@ public class PuzzleUIController : MonoBehaviour
 	public  exSpriteFont TimeLabel;
 	public  exSpriteFont SatisfyLabel;
 	
-    //---------------------------------------------------------------------------
-    // For Output
-    //---------------------------------------------------------------------------
-
-    private static System.Collections.Generic.Dictionary<string, int> bc;
-    
 	//---------------------------------------------------------------------------
-	// Methdos
+	// Methods
 	//---------------------------------------------------------------------------
 	public void Initialize()
 	{
