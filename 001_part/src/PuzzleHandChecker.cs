@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class PuzzleHandChecker : EL_Singleton<PuzzleHandChecker> {
 	//最大火の手数.NULLCを含む.
-	private const int FIRE_NUM = 36;
+	private const int FIRE_NUM = GameData.FIREWORKS_SPECIAL_NUM;
 	//最大手数長.
 	private const int MAX_LEN = 10;
 
